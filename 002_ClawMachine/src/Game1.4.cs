@@ -16,7 +16,6 @@ using BEPUphysics.PositionUpdating.Updaters;
 using BEPUphysics.ResourceManagement;
 using BEPUphysicsDrawer.Lines;
 using BEPUphysicsDrawer.Models;
-using BEPUphysicsDrawer.Text;
 
 namespace ClawMachine
 {

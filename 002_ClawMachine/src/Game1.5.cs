@@ -28,9 +28,6 @@ using BEPUphysics.Constraints.TwoEntity;
 using BEPUphysics.Constraints.SingleEntity;
 using BEPUphysics.EntityStateManagement;
 using BEPUphysicsDrawer;
-using ClawMachine.Primitives3D;
-using ClawMachine.Primitives3D.Physics;
-using ParticleSystemSample;
 using Microsoft.Xna.Framework.GamerServices;
 #endregion
 
