@@ -22,7 +22,6 @@ using BEPUphysics.Constraints;
 using BEPUphysics.Constraints.SolverGroups;
 using BEPUphysics.Constraints.SingleEntity;
 using BEPUphysics.Constraints.TwoEntity.Motors;
-using BEPUphysics.Constraints.TwoEntity.Joints;
 using BEPUphysics.Constraints.TwoEntity.JointLimits;
 
 using BEPUphysicsDrawer;

@@ -15,7 +15,6 @@ using BEPUphysics.Entities.Prefabs;
 using BEPUphysics.Constraints;
 using BEPUphysics.Constraints.SingleEntity;
 using BEPUphysics.Constraints.SolverGroups;
-using BEPUphysics.Constraints.TwoEntity.Joints;
 using BEPUphysics.Constraints.TwoEntity.JointLimits;
 using BEPUphysics.Constraints.TwoEntity.Motors;
 using BEPUphysics.MathExtensions;

@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.Media;
 using BEPUphysics;
 using BEPUphysics.Entities.Prefabs;
 using BEPUphysics.Entities;
-using BEPUphysics.EntityStateManagement;
 using BEPUphysics.MathExtensions;
 using BEPUphysicsDrawer.Lines;
 using MathConverter = BEPUphysics.MathExtensions.MathConverter;

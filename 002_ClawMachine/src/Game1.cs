@@ -14,17 +14,14 @@ using BEPUphysics.CollisionShapes.ConvexShapes;
 using BEPUphysics.Constraints;
 using BEPUphysics.Constraints.TwoEntity.Motors;
 using BEPUphysics.DataStructures;
-using BEPUphysics.EntityStateManagement;
 using BEPUphysics.MathExtensions;
 using BEPUphysics.NarrowPhaseSystems.Pairs;
-using BEPUphysics.Paths.PathFollowing;
 using BEPUphysics.PositionUpdating;
 using BEPUphysics.ResourceManagement;
 using BEPUphysicsDrawer;
 using BEPUphysicsDrawer.Models;
 using BEPUphysicsDrawer.Lines;
 using BEPUphysics.BroadPhaseEntries;
-using BEPUphysics.Materials;
 
 namespace ClawMachine
 {

@@ -13,6 +13,6 @@ namespace BEPUphysics.CollisionShapes
         /// read-only.
         /// </summary>
         [System.Runtime.CompilerServices.IndexerName("PairFactories")]
-        public NarrowPhasePairFactory<TerrainSpherePairHandler> this[long index] { get; }
+        public NarrowPhasePairFactory<TerrainSpherePairHandler> this[long index] { get => default; }
     }
 }

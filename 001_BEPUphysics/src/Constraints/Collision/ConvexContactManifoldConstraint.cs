@@ -10,6 +10,6 @@ namespace BEPUphysics.Constraints.Collision
         /// manifold constraint.
         /// </summary>
         [System.Runtime.CompilerServices.IndexerName("Values")]
-        public short this[float[] values, byte flags, ConvexContactManifoldConstraint other] { get; }
+        public short this[float[] values, byte flags, ConvexContactManifoldConstraint other] { get => default; }
     }
 }

@@ -5,7 +5,7 @@ namespace BEPUphysics.Constraints.TwoEntity.Motors
     /// <summary>
     /// Settings used by linear motor constraints.
     /// </summary>
-    public class MotorSettings1D : MotorSettings
+    public partial class MotorSettings1D : MotorSettings
     {
         /// <summary>
         /// Getter-only auto-property, so it can be assigned only during construction.
