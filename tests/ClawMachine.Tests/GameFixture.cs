@@ -92,6 +92,7 @@ namespace ClawMachine.Tests
             Game1.isShowingPauseMenu = Game1.isShowingControls = false;
             Game1.isShowingBuyScreen = Game1.isShowingBuyError = false;
             Game1.isShowingTitleScreen = true;
+            Game1.clawMenuSelection = 0;
             Frame();
             Press(Keys.Enter);
         }
