@@ -152,7 +152,9 @@ namespace ClawMachine.Tests
             Move(c);
             Assert.Equal(0, (int)c.credits);
             f.Press(Keys.Enter);
-            Assert.True(f.Until(() => (bool)c.gameLost, 2500));
+            Assert.True(f.Until(() => B(c, "canControl"), 2000));
+            Assert.False((bool)c.gameLost);
+            Assert.True(f.Until(() => (bool)c.gameLost, 300));
 
             f.Press(Keys.Enter);
             dynamic replay = f.Claw;
