@@ -138,18 +138,22 @@ namespace BEPUphysics.Constraints.TwoEntity.Motors
         public MotorSettings1D Settings { get; } = new MotorSettings1D();
 
         /// <summary>
-        /// Passes the settings to the Jitter2 twist servo. The target is held within the reach of
-        /// MaxCorrectiveVelocity, which caps both the speed and the force of the correction.
+        /// Passes the settings to the Jitter2 twist servo. The bias is lowered so the error is
+        /// corrected no faster than MaxCorrectiveVelocity, which also caps the stalled torque. The
+        /// target is set only when the goal changes: setting it drops the torque Jitter2 carries
+        /// from step to step, and a squeezing claw would lose its grip.
         /// </summary>
         internal void Drive(Jitter2.Dynamics.Constraints.TwistServo servo)
         {
             SpringSettings spring = Settings.Servo.SpringSettings;
-            float angle = servo.Angle.Radian;
-            float reach = Settings.Servo.MaxCorrectiveVelocity / (spring.StiffnessConstant * spring.Softness);
+            float error = System.Math.Abs(Settings.Servo.Goal - servo.Angle.Radian);
             servo.IsEnabled = IsActive;
             servo.Softness = spring.Softness;
-            servo.Bias = spring.Bias;
-            servo.TargetAngle = JAngle.FromRadian(angle + MathHelper.Clamp(Settings.Servo.Goal - angle, -reach, reach));
+            servo.Bias = System.Math.Min(spring.Bias, Settings.Servo.MaxCorrectiveVelocity * Space.TimeStep / error);
+            if (servo.TargetAngle.Radian != Settings.Servo.Goal)
+            {
+                servo.TargetAngle = JAngle.FromRadian(Settings.Servo.Goal);
+            }
         }
     }
 }

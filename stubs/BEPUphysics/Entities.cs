@@ -125,6 +125,9 @@ namespace BEPUphysics.Entities
             body = space.World.CreateRigidBody();
             this.space = space;
             body.Tag = this;
+            // The game sets no materials. Jitter2's default friction of 0.2 lets a closed claw's
+            // squeeze (its servos stall at a torque of 30) slide off a 0.5 prize; 0.5 holds it.
+            body.Friction = 0.5f;
             body.AddShapes(CreateShapes());
             body.Position = MathConverter.Convert(position);
             body.Orientation = MathConverter.Convert(orientation);
