@@ -97,7 +97,7 @@ namespace ClawMachine.Tests
             Press(Keys.Enter);
         }
 
-        /// <summary>From the menu, picks the machine, presses Play and waits until the claw can be moved.</summary>
+        /// <summary>From the menu, picks the machine, presses Play, reloads it and waits until the claw can be moved.</summary>
         public void Play(int machine)
         {
             ToMenu();
@@ -107,6 +107,8 @@ namespace ClawMachine.Tests
             Press(Keys.Down);
             Press(Keys.Enter);
             Assert.True(Game1.isPlayingMachine);
+            // R reloads the machine, so no earlier test's game carries over.
+            Press(Keys.R);
             Assert.True(Until(() => (bool)Get(Claw, "canControl"), 900));
         }
 

@@ -26,17 +26,14 @@ namespace ClawMachine.Tests
         }
 
         /// <summary>
-        /// Plays the machine with a freshly loaded claw (R reloads it), credit mode 1 and the timer on.
+        /// Plays the machine, freshly loaded, with credit mode 1 and the timer on.
         /// </summary>
         dynamic Start(int m)
         {
             Game1.machine1CreditMode = Game1.machine2CreditMode = Game1.machine3CreditMode = 1;
             Game1.machine1Timer = Game1.machine2Timer = Game1.machine3Timer = true;
             f.Play(m);
-            f.Press(Keys.R);
-            dynamic claw = f.Claw;
-            Assert.True(f.Until(() => B(claw, "canControl"), 900));
-            return claw;
+            return f.Claw;
         }
 
         /// <summary>Moves the claw off its start until a credit is taken and the timer runs.</summary>
