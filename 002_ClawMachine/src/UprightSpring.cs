@@ -7,8 +7,8 @@ namespace ClawMachine
 {
     /// <summary>
     /// Keeps an entity upright. Each step it turns the entity's up axis back toward a world
-    /// axis, with a critically damped spring whose stiffness is CorrectionFactor, and stops it
-    /// tilting further once the tilt leaves the angle limits.
+    /// axis with a damped spring whose stiffness is CorrectionFactor, and stops it tilting
+    /// further once the tilt leaves the angle limits.
     /// </summary>
     public class UprightSpring : Updateable
     {
@@ -26,7 +26,7 @@ namespace ClawMachine
         }
 
         /// <summary>
-        /// Angular acceleration per radian of tilt; bigger keeps the entity more upright.
+        /// Torque per radian of tilt; bigger keeps the entity more upright.
         /// </summary>
         public float CorrectionFactor { get; set; }
 
@@ -42,15 +42,22 @@ namespace ClawMachine
             axis /= sin;
             float tilt = (float)Math.Atan2(sin, Vector3.Dot(up, upAxis));
 
-            // Spin about the axis that rights the entity, sped up by the spring.
+            // Damp the entity's spin about the righting axis, and stop it tilting further once the
+            // tilt is past the limits.
             Vector3 velocity = entity.AngularVelocity;
             float righting = Vector3.Dot(velocity, axis);
-            float corrected = righting + (CorrectionFactor * tilt - 2 * (float)Math.Sqrt(CorrectionFactor) * righting) * dt;
+            float corrected = righting * (1 - 2 * (float)Math.Sqrt(CorrectionFactor) * dt);
             if ((tilt < minimumAngle || tilt > maximumAngle) && corrected < 0)
             {
                 corrected = 0;
             }
             entity.AngularVelocity = velocity + axis * (corrected - righting);
+
+            // The spring's torque, CorrectionFactor per radian of tilt, is given as a couple of equal
+            // and opposite impulses, so that bodies jointed to the entity turn with it.
+            Vector3 push = Vector3.Cross(axis, up) * (CorrectionFactor * tilt * dt / 2);
+            entity.ApplyImpulse(entity.Position + up, push);
+            entity.ApplyImpulse(entity.Position - up, -push);
         }
     }
 }

@@ -84,11 +84,12 @@ namespace BEPUphysics.Entities
         }
 
         /// <summary>
-        /// Applies an impulse at a world position, changing linear and angular velocity.
+        /// Applies an impulse at a world position, changing linear and angular velocity. An entity
+        /// outside a space is not simulated, so the impulse is lost.
         /// </summary>
         public void ApplyImpulse(Vector3 position, Vector3 impulse)
         {
-            body.ApplyImpulse(MathConverter.Convert(impulse), MathConverter.Convert(position), true);
+            body?.ApplyImpulse(MathConverter.Convert(impulse), MathConverter.Convert(position), true);
         }
 
         internal bool IsDynamic
