@@ -4,6 +4,7 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace ClawMachine.Tests
@@ -81,13 +82,15 @@ namespace ClawMachine.Tests
         }
 
         /// <summary>
-        /// Back to the title screen, no overlay, trial mode as the stand-in answers, then Enter:
+        /// Back to the title screen as the splash leaves it, no overlay, trial mode as the stand-in answers, then Enter:
         /// the machine-select menu opens on the fish machine.
         /// </summary>
         public void ToMenu()
         {
             Guide.IsTrialMode = true;
             Game1.isShowingSplashScreen = false;
+            // As the end of the splash leaves it: the menu song repeats.
+            MediaPlayer.IsRepeating = true;
             Game1.isPlayingMachine = Game1.isSelectingMachine = false;
             Game1.isShowingPauseMenu = Game1.isShowingControls = false;
             Game1.isShowingBuyScreen = Game1.isShowingBuyError = false;

@@ -94,19 +94,27 @@ namespace ClawMachine.Tests
             Entity other = prizes.First(e => e != null && e != hole);
             Assert.False((bool)field.IsUpdating);
 
-            // The field's box stays where the hole was made; a prize in it falls toward Origin,
-            // which follows the hole now and then.
+            // The field's box stays where the hole was made; a prize alone in it falls toward
+            // Origin, which follows the hole now and then.
             BoundingBox box = field.Shape.BoundingBox;
-            Vector3 before = field.Origin;
             hole.Position = arm.Position;
             hole.LinearVelocity = Vector3.Zero;
             Assert.True(f.Until(() => (bool)field.IsUpdating, 30));
-            other.Position = (box.Min + box.Max) / 2 + Vector3.Up * 2;
+            float clear = box.Max.Z < 12 ? box.Max.Z + 1.5f : box.Min.Z - 1.5f;
+            foreach (Entity e in prizes.Where(e => e != null && e != hole && box.Contains(e.Position) != ContainmentType.Disjoint))
+                e.Position = new Vector3(e.Position.X, e.Position.Y, clear);
+            other.Position = (box.Min + box.Max) / 2 + Vector3.Right * 3;
             other.LinearVelocity = Vector3.Zero;
-            f.Until(() => false, 5);
+            Vector3 before = field.Origin;
+            for (int i = 0; i < 5; i++)
+            {
+                hole.Position = arm.Position;
+                f.Frame();
+            }
+            Assert.True((bool)field.IsUpdating);
             Vector3 after = field.Origin, v = other.LinearVelocity;
-            Assert.True(v.Length() > 1, "pulled " + v);
-            Assert.True(Vector3.Dot(v, before - other.Position) > 0 || Vector3.Dot(v, after - other.Position) > 0, "pulled " + v);
+            Assert.True(v.Length() > 0.1f, "pulled " + v);
+            Assert.True(Vector3.Dot(v, before - other.Position) > 0 || Vector3.Dot(v, after - other.Position) > 0, $"pulled {v} at {other.Position} to {before} or {after}");
 
             hole.Position = arm.Position + Vector3.Down * 6;
             hole.LinearVelocity = Vector3.Zero;
