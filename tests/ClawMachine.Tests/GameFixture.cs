@@ -23,8 +23,10 @@ namespace ClawMachine.Tests
 
         public GameFixture()
         {
-            // One Update per frame, whatever the software renderer's speed.
-            Game.IsFixedTimeStep = false;
+            // As the game runs for its users: a fixed 1/60 s step. At most one step's time is taken per frame,
+            // so each frame is one Update of 1/60 s of game time, however long it really takes.
+            Game.IsFixedTimeStep = true;
+            Game.MaxElapsedTime = Game.TargetElapsedTime;
             Game.RunOneFrame();
         }
 
