@@ -79,7 +79,6 @@ namespace BEPUphysics.Entities
 
         public bool IsAffectedByGravity
         {
-            get { return isAffectedByGravity; }
             set { isAffectedByGravity = value; if (body != null) body.AffectedByGravity = value; }
         }
 

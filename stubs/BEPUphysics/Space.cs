@@ -261,7 +261,6 @@ namespace BEPUphysics.UpdateableSystems
 
         public Vector3 Gravity
         {
-            get { return MathConverter.Convert(world.Gravity); }
             set { world.Gravity = MathConverter.Convert(value); }
         }
     }
