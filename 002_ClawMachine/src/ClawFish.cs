@@ -1534,9 +1534,9 @@ namespace ClawMachine
                 if (Game1.kbs.IsKeyDown(Keys.Up)) mz += -1f;
                 if (Game1.kbs.IsKeyDown(Keys.Down)) mz += 1f;
             }
-            //Y (or C) resets the claw when it gets screwed up.
-            if ((Game1.kbs.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.C) && Game1.lastKBS.IsKeyUp(Microsoft.Xna.Framework.Input.Keys.C)) || (gps.IsButtonDown(Buttons.Y) && lastGPS.IsButtonUp(Buttons.Y) && !Game1.isSelectingMachine
-                && !Game1.isShowingTitleScreen && !Game1.isShowingSplashScreen && !Game1.isShowingPauseMenu && !gameLost && !gameWon))
+            //Y (or C) resets the claw when it gets screwed up; during a drop Y closes the claw instead.
+            if (((Game1.kbs.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.C) && Game1.lastKBS.IsKeyUp(Microsoft.Xna.Framework.Input.Keys.C)) || (gps.IsButtonDown(Buttons.Y) && lastGPS.IsButtonUp(Buttons.Y) && !isDropping)) && !Game1.isSelectingMachine
+                && !Game1.isShowingTitleScreen && !Game1.isShowingSplashScreen && !Game1.isShowingPauseMenu && !gameLost && !gameWon)
             {
                 // DisposeClaw has to run first: ResetClaw builds new entities and joints but does
                 // not remove the old ones from the space.
@@ -1969,11 +1969,12 @@ namespace ClawMachine
 
         /// <summary>
         /// A prize is won when it touches the chute body tagged "chute"; its Tag holds its slot
-        /// index, which is used to clear the three arrays for that slot.
+        /// index, which is used to clear the three arrays for that slot. A fish already won has
+        /// an empty slot and is not counted again.
         /// </summary>
         public void cPrizeHit(EntityCollidable sender, Collidable other, CollidablePairHandler collisionPair)
         {
-            if ((string)other.Tag == "chute")
+            if ((string)other.Tag == "chute" && eBoxes[int.Parse((string)sender.Tag)] != null)
             {
                 Console.WriteLine((string)sender.Tag);
                 // Each removal is wrapped on its own so one failure, such as an entity already

@@ -932,8 +932,8 @@ namespace ClawMachine
                 if (Game1.kbs.IsKeyDown(Keys.Down)) { mz += 1f; }
             }
 
-            // The same Y button also triggers the manual close during a drop below.
-            if (Game1.kbs.IsKeyDown(Keys.C) && Game1.lastKBS.IsKeyUp(Keys.C) || gps.IsButtonDown(Buttons.Y) && lastGPS.IsButtonUp(Buttons.Y) && !Game1.isSelectingMachine && !Game1.isShowingTitleScreen && !Game1.isShowingSplashScreen && !Game1.isShowingPauseMenu && !gameLost && !gameWon)
+            // Y is also the manual close during a drop below, so it resets the claw only outside a drop.
+            if ((Game1.kbs.IsKeyDown(Keys.C) && Game1.lastKBS.IsKeyUp(Keys.C) || gps.IsButtonDown(Buttons.Y) && lastGPS.IsButtonUp(Buttons.Y) && !isDropping) && !Game1.isSelectingMachine && !Game1.isShowingTitleScreen && !Game1.isShowingSplashScreen && !Game1.isShowingPauseMenu && !gameLost && !gameWon)
             {
                 DisposeClaw();
                 ResetClaw();
@@ -1306,9 +1306,9 @@ namespace ClawMachine
         //Called when a prize hits the chute
         public void cPrizeHit(EntityCollidable sender, Collidable other, CollidablePairHandler collisionPair)
         {
-            // Removal is wrapped in try blocks because the same prize can report more than one
-            // initial contact with the chute. The array slots are cleared regardless.
-            if ((string)other.Tag == "chute")
+            // The same prize can report more than one initial contact with the chute, so only the
+            // first, while its slot still holds it, is counted.
+            if ((string)other.Tag == "chute" && eBoxes[int.Parse((string)sender.Tag)] != null)
             {
                 Console.WriteLine((string)sender.Tag);
                 try

@@ -1050,7 +1050,8 @@ namespace ClawMachine
             }
 
             // Rescue Claw
-            if ((Game1.kbs.IsKeyDown(Keys.C) && Game1.lastKBS.IsKeyUp(Keys.C)) || ((gps.IsButtonDown(Buttons.X) && lastGPS.IsButtonUp(Buttons.X) && Game1.isSelectingMachine == false && Game1.isShowingTitleScreen == false && Game1.isShowingSplashScreen == false && Game1.isShowingPauseMenu == false && gameLost == false && gameWon == false)))
+            // X is also the manual close during a drop, so it rescues the claw only outside a drop.
+            if (((Game1.kbs.IsKeyDown(Keys.C) && Game1.lastKBS.IsKeyUp(Keys.C)) || (gps.IsButtonDown(Buttons.X) && lastGPS.IsButtonUp(Buttons.X) && isDropping == false)) && (Game1.isSelectingMachine == false && Game1.isShowingTitleScreen == false && Game1.isShowingSplashScreen == false && Game1.isShowingPauseMenu == false && gameLost == false && gameWon == false))
             {
                 // The claw is rebuilt from scratch. DisposeClaw must run first, because ResetClaw
                 // overwrites the fields that DisposeClaw removes from the space.
@@ -1181,7 +1182,7 @@ namespace ClawMachine
                     jClaws[i].Motor.Settings.Servo.Goal = clawCloseAngle;
 			}
 			// This is a level check on X, so holding X during a drop closes the claw at once. The
-			// same button is also edge-checked above for rebuilding the claw.
+			// same button, edge-checked above, rebuilds the claw only outside a drop.
 			if (gps.IsButtonDown(Buttons.X) && isDropping == true && isLifting == false)
 			{
 				isDropping = false;
@@ -1457,7 +1458,7 @@ namespace ClawMachine
 			// Prizes carry their array index as a string tag, so the three suns are recognised by
 			// the indices numPrizes-6 to numPrizes-4. A sun is destroyed on arm contact and counts
 			// toward prizesWon like a chute prize.
-			if ((string)other.Tag == (numPrizes - 6).ToString())
+			if ((string)other.Tag == (numPrizes - 6).ToString() && eBoxes[int.Parse((string)other.Tag)] != null)
 			{
 				System.Console.WriteLine((string)other.Tag + " exploded");
 				exSun1.Explode();
@@ -1489,7 +1490,7 @@ namespace ClawMachine
 				prizesWon++;
 			}
 
-			if ((string)other.Tag == (numPrizes - 5).ToString())
+			if ((string)other.Tag == (numPrizes - 5).ToString() && eBoxes[int.Parse((string)other.Tag)] != null)
 			{
 				System.Console.WriteLine((string)other.Tag + " exploded");
 				exSun2.Explode();
@@ -1517,7 +1518,7 @@ namespace ClawMachine
 				prizesWon++;
 			}
 
-			if ((string)other.Tag == (numPrizes - 4).ToString())
+			if ((string)other.Tag == (numPrizes - 4).ToString() && eBoxes[int.Parse((string)other.Tag)] != null)
 			{
 				System.Console.WriteLine((string)other.Tag + " exploded");
 				exSun3.Explode();
@@ -1543,6 +1544,18 @@ namespace ClawMachine
 
 				sExplode.Play(0.55f, 0f, 0f);
 				prizesWon++;
+			}
+
+			// A sun can be the last prize, so its explosion can win the game too.
+			if (prizesWon == numPrizes && gameWon == false)
+			{
+				siAmbient.Stop();
+				siLoop1.Stop();
+				siLoop2.Stop();
+				siLoop3.Stop();
+				gameWon = true;
+
+				MediaPlayer.Play(Game1.sMenuLoop);
 			}
 
 			// A black hole's pull is active only while an arm touches it. The sound is suppressed
@@ -1607,8 +1620,8 @@ namespace ClawMachine
 		public void cPrizeHit(EntityCollidable sender, Collidable other, CollidablePairHandler collisionPair)
         {
 			// Only the chute sensor box carries the "chute" tag. Any prize, including a black
-			// hole, is removed when it touches it.
-			if ((string)other.Tag == "chute")
+			// hole, is removed when it touches it, and counted once: its slot is then empty.
+			if ((string)other.Tag == "chute" && eBoxes[int.Parse((string)sender.Tag)] != null)
 			{
 				Console.WriteLine((string)sender.Tag);
 				try { Game1.drawer.Remove(sender.Entity); }

@@ -85,6 +85,35 @@ namespace ClawMachine.Tests
             Assert.Equal((float)GameFixture.Get(c, "clawOpenAngle"), (float)arm.Motor.Settings.Servo.Goal);
         }
 
+        /// <summary>
+        /// Guards the reset: C on the menu leaves the machine's claw alone, and the game pad's reset
+        /// button, which is also its close button, closes a dropping claw instead of rebuilding it.
+        /// </summary>
+        [Theory]
+        [InlineData(1, Buttons.Y)]
+        [InlineData(2, Buttons.Y)]
+        [InlineData(3, Buttons.X)]
+        public void CloseButtonDuringADropClosesTheClaw(int m, Buttons close)
+        {
+            f.ToMenu();
+            while (Game1.currentMachine != m)
+                f.Press(Keys.Left);
+            object shown = f.Claw.eBase;
+            f.Press(Keys.C);
+            Assert.Same(shown, (object)f.Claw.eBase);
+
+            dynamic c = Start(m);
+            Move(c);
+            f.Press(Keys.Enter);
+            Assert.True(B(c, "isDropping"));
+            object dropping = c.eBase;
+            c.Update(1 / 60f, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, close), new GamePadState());
+            Assert.Same(dropping, (object)c.eBase);
+            Assert.False(B(c, "isDropping"));
+            dynamic arm = ((dynamic)GameFixture.Get(c, "jClaws"))[0];
+            Assert.Equal((float)GameFixture.Get(c, "clawCloseAngle"), (float)arm.Motor.Settings.Servo.Goal);
+        }
+
         /// <summary>Guards the timer: when it runs out the claw drops by itself.</summary>
         [Theory]
         [InlineData(1)]
@@ -102,7 +131,7 @@ namespace ClawMachine.Tests
         }
 
         /// <summary>
-        /// Guards scoring: a prize reaching the chute is counted and removed; the last one wins.
+        /// Guards scoring: a prize reaching the chute is counted once and removed; the last one wins.
         /// </summary>
         [Theory]
         [InlineData(1)]
@@ -115,10 +144,14 @@ namespace ClawMachine.Tests
             Assert.Equal("chute", chute.CollisionInformation.Tag);
 
             Entity[] prizes = c.eBoxes;
+            Entity first = prizes[0];
             int won = c.prizesWon;
             Drop(prizes[0], chute);
             Assert.True(f.Until(() => (int)c.prizesWon == won + 1, 120), "prize 0 not scored");
             Assert.Null(prizes[0]);
+            // Another initial contact of the same prize with the chute is not counted again.
+            c.cPrizeHit(first.CollisionInformation, chute.CollisionInformation, null);
+            Assert.Equal(won + 1, (int)c.prizesWon);
             Assert.False((bool)c.gameWon);
 
             c.prizesWon = c.numPrizes - 1;

@@ -60,24 +60,30 @@ namespace ClawMachine.Tests
             Assert.True(tilted.OrientationMatrix.Up.Y > 0.9f, "fish up " + tilted.OrientationMatrix.Up);
         }
 
-        /// <summary>A claw arm touching a sun explodes it: the sun is won and the other prizes are thrown away from it.</summary>
+        /// <summary>
+        /// A claw arm touching a sun explodes it: the sun is won once, however many arms report it,
+        /// the last prize won this way wins the game, and the other prizes are thrown away from it.
+        /// </summary>
         [Fact]
         public void SunTouchedByAnArmExplodes()
         {
             f.Play(3);
-            object claw = f.Claw;
-            Entity[] prizes = Prizes(claw);
+            dynamic claw = f.Claw;
+            Entity[] prizes = Prizes((object)claw);
             int sunIndex = prizes.Length - 6;
             Entity sun = prizes[sunIndex];
-            Entity arm = ((Entity[])GameFixture.Get(claw, "eClaws"))[0];
+            Entity[] arms = (Entity[])GameFixture.Get(claw, "eClaws");
             Entity other = prizes.First(e => e != null && e != sun);
-            Vector3 sunAt = arm.Position;
+            Vector3 sunAt = arms[0].Position;
             other.Position = sunAt + Vector3.Right * 3 + Vector3.Down * 3;
             other.LinearVelocity = Vector3.Zero;
+            claw.prizesWon = claw.numPrizes - 1;
             sun.Position = sunAt;
 
             Assert.True(f.Until(() => prizes[sunIndex] == null, 30));
-            Assert.Equal(1, f.Claw.prizesWon);
+            Assert.True((bool)claw.gameWon);
+            claw.cClawArmHit(arms[1].CollisionInformation, sun.CollisionInformation, null);
+            Assert.Equal((int)claw.numPrizes, (int)claw.prizesWon);
             Assert.True(Vector3.Dot(other.LinearVelocity, other.Position - sunAt) > 0, "thrown " + other.LinearVelocity);
         }
 
