@@ -672,15 +672,15 @@ namespace ClawMachine
 
             // Each wall is moved one unit inward just long enough to take its bounds, so the push
             // field covers a strip inside the tank that pushes fish away from the glass.
-            eFront.Position += Vector3.Backward * 1f;
+            eFront.Position += Vector3.Forward * 1f;
             shape = new BoundingBoxForceFieldShape(eFront.CollisionInformation.BoundingBox);
-            eFront.Position -= Vector3.Backward * 1f;
+            eFront.Position -= Vector3.Forward * 1f;
             pFront = new PushField(shape, Vector3.Forward, 2f, cgPrize);
             Game1.space.Add(pFront);
 
-            eBack.Position += Vector3.Forward * 1f;
+            eBack.Position += Vector3.Backward * 1f;
             shape = new BoundingBoxForceFieldShape(eBack.CollisionInformation.BoundingBox);
-            eBack.Position -= Vector3.Forward * 1f;
+            eBack.Position -= Vector3.Backward * 1f;
             pBack = new PushField(shape, Vector3.Backward, 2f, cgPrize);
             Game1.space.Add(pBack);
 
@@ -1658,7 +1658,7 @@ namespace ClawMachine
             #endregion
 
             //Drop the claw when the button is pressed.
-            if (((gps.IsButtonDown(Buttons.A) && lastGPS.IsButtonUp(Buttons.A)) || (Game1.kbs.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Enter)))
+            if (((gps.IsButtonDown(Buttons.A) && lastGPS.IsButtonUp(Buttons.A)) || (Game1.kbs.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Enter) && Game1.lastKBS.IsKeyUp(Microsoft.Xna.Framework.Input.Keys.Enter)))
                 && !isDropping && !isLifting && canControl && timerRunning && !gameLost && !gameWon)
             {
                 canControl = false;
@@ -1994,6 +1994,11 @@ namespace ClawMachine
                     Game1.space.Remove(sender.Entity);
                 }
                 catch { }
+                try
+                {
+                    Game1.space.Remove(pUp[int.Parse((string)sender.Tag)]);
+                }
+                catch { }
                 pUp[int.Parse((string)sender.Tag)] = null;
                 eBoxes[int.Parse((string)sender.Tag)] = null;
                 boxModels[int.Parse((string)sender.Tag)] = null;
@@ -2005,6 +2010,7 @@ namespace ClawMachine
                 if (prizesWon == numPrizes)
                 {
                     siAmbient.Stop();
+                    siAmbient2.Stop();
                     siLoop1.Stop();
                     siLoop2.Stop();
                     siLoop3.Stop();
@@ -2033,6 +2039,11 @@ namespace ClawMachine
             Game1.space = new BEPUphysics.Space();
             Game1.space.ForceUpdater.Gravity = Vector3.Down * 29.8f;
             Game1.drawer.Clear();
+
+            // The render targets, effects and sound instances belong to this machine alone.
+            rtScore.Dispose(); rtTimer.Dispose(); rtCredits.Dispose();
+            effect.Dispose(); machineEffect.Dispose();
+            siAmbient.Dispose(); siAmbient2.Dispose(); siLoop1.Dispose(); siLoop2.Dispose(); siLoop3.Dispose();
         }
         #endregion
 

@@ -1033,7 +1033,7 @@ namespace ClawMachine
             }
 
             //Do drop
-            if (gps.IsButtonDown(Buttons.A) && lastGPS.IsButtonUp(Buttons.A) || Game1.kbs.IsKeyDown(Keys.Enter))
+            if (gps.IsButtonDown(Buttons.A) && lastGPS.IsButtonUp(Buttons.A) || Game1.kbs.IsKeyDown(Keys.Enter) && Game1.lastKBS.IsKeyUp(Keys.Enter))
             {
                 if (!isDropping && !isLifting && canControl && timerRunning && !gameLost && !gameWon)
                 {
@@ -1359,6 +1359,10 @@ namespace ClawMachine
             Game1.space = new BEPUphysics.Space();
             Game1.space.ForceUpdater.Gravity = new Vector3(0, -29.8f, 0);
             Game1.drawer.Clear();
+            // The render targets, effects and sound instances belong to this machine alone.
+            rtScore.Dispose(); rtTimer.Dispose(); rtCredits.Dispose();
+            effect.Dispose(); machineEffect.Dispose();
+            siAmbient.Dispose(); siLoop1.Dispose(); siLoop2.Dispose(); siLoop3.Dispose();
         }
 
         /// <summary>

@@ -371,15 +371,15 @@ namespace ClawMachine
             Game1.space.Add(pBlocker2);
 
             // Add Edge Fields
-            eFront.Position += Vector3.Backward * 3f;
+            eFront.Position += Vector3.Forward * 3f;
             bbfs = new BoundingBoxForceFieldShape(eFront.CollisionInformation.BoundingBox);
-            eFront.Position -= Vector3.Backward * 3f;
+            eFront.Position -= Vector3.Forward * 3f;
             pFront = new PushField(bbfs, Vector3.Forward, 2f, cgPrize);
             Game1.space.Add(pFront);
 
-            eBack.Position += Vector3.Forward * 3f;
+            eBack.Position += Vector3.Backward * 3f;
             bbfs = new BoundingBoxForceFieldShape(eBack.CollisionInformation.BoundingBox);
-            eBack.Position -= Vector3.Forward * 3f;
+            eBack.Position -= Vector3.Backward * 3f;
             pBack = new PushField(bbfs, Vector3.Backward, 2f, cgPrize);
             Game1.space.Add(pBack);
 
@@ -1137,7 +1137,7 @@ namespace ClawMachine
 			}
 
             // Grab Prize
-			if ((gps.IsButtonDown(Buttons.A) && lastGPS.IsButtonUp(Buttons.A)) || Game1.kbs.IsKeyDown(Keys.Enter))
+			if ((gps.IsButtonDown(Buttons.A) && lastGPS.IsButtonUp(Buttons.A)) || (Game1.kbs.IsKeyDown(Keys.Enter) && Game1.lastKBS.IsKeyUp(Keys.Enter)))
 			{
                 if (isDropping == false && isLifting == false && canControl == true && timerRunning == true && gameLost == false && gameWon == false)
                 {
@@ -1690,6 +1690,11 @@ namespace ClawMachine
             Game1.space = new Space();
             Game1.space.ForceUpdater.Gravity = Vector3.Down * 29.8f;
             Game1.drawer.Clear();
+
+            // The render targets, effects and sound instances belong to this machine alone.
+            rtScore.Dispose(); rtTimer.Dispose(); rtCredits.Dispose();
+            effect.Dispose(); machineEffect.Dispose();
+            siAmbient.Dispose(); siLoop1.Dispose(); siLoop2.Dispose(); siLoop3.Dispose(); siError.Dispose();
         }
 
         /// <summary>

@@ -1074,6 +1074,11 @@ namespace ClawMachine
                             isSelectingMachine = true;
                             sMenuSlide.Play(0.75f, 0.0f, 0.0f);
 
+                            // the selection menu layout used when returning from a game
+                            menuSpacing = 56.0f;
+                            titleGap = 30.0f;
+                            menuTop = -160.0f;
+
                             // do fader for going back to claw select menu
                             fadeColor = 1.0f;
                             fadeDir = -1;
@@ -1100,6 +1105,11 @@ namespace ClawMachine
                             isPlayingMachine = false;
                             isSelectingMachine = true;
                             sMenuSlide.Play(0.75f, 0.0f, 0.0f);
+
+                            // the selection menu layout used when returning from a game
+                            menuSpacing = 60.0f;
+                            titleGap = 40.0f;
+                            menuTop = -150.0f;
 
                             // do fader for going back to claw select menu
                             fadeColor = 1.0f;

@@ -202,7 +202,7 @@ namespace ClawMachine
         /// <param name="dt">elapsed time in seconds</param>
         public void Update(float dt)
         {
-            Velocity = Velocity * 0.9f * dt;
+            Velocity = Velocity * (1 - VelocityDecay * dt);
             Position += Velocity * dt;
             Size = MathHelper.Clamp(Size - SizeDecay * dt, MinSize, StartSize);
             Alpha = MathHelper.Clamp(Alpha - AlphaDecay * dt, 0, StartAlpha);

@@ -645,7 +645,7 @@ namespace ClawMachine
 
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
-            spriteBatch.Draw(texLoading3, cScreen + new Vector2(0, 0), null, Color.White * 0.9f, 0, texLoading3O, 0.5f, SpriteEffects.None, 0);
+            spriteBatch.Draw(texLoading4, cScreen + new Vector2(0, 0), null, Color.White * 0.9f, 0, texLoading4O, 0.5f, SpriteEffects.None, 0);
 
             spriteBatch.End();
             bloom.Draw(new GameTime());
