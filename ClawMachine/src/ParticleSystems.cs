@@ -46,6 +46,43 @@ namespace ClawMachine
         }
     }
 
+    class SunParticleSystem : ParticleSystem
+    {
+        public SunParticleSystem(Game game, ContentManager content)
+            : base(game, content)
+        { }
+
+        protected override void InitializeSettings(ParticleSettings settings)
+        {
+            settings.TextureName = "Textures\\Particles\\fire";
+
+            settings.MaxParticles = 200;
+
+            settings.Duration = TimeSpan.FromSeconds(1);
+
+            settings.MinHorizontalVelocity = 0.0f;
+            settings.MaxHorizontalVelocity = 0.0f;
+
+            settings.MinVerticalVelocity = 0.0f;
+            settings.MaxVerticalVelocity = 0.0f;
+
+            settings.Gravity = new Vector3(0.0f, 0.0f, 0.0f);
+
+            settings.BlendState = BlendState.Additive;
+            settings.MinColor = Color.White; settings.MaxColor = Color.White;
+
+            settings.EndVelocity = 1.0f;
+            settings.MinRotateSpeed = -0.5f;
+            settings.MaxRotateSpeed = 0.5f;
+
+            settings.MinStartSize = 4f;
+            settings.MaxStartSize = 5f;
+
+            settings.MinEndSize = 7;
+            settings.MaxEndSize = 8;
+        }
+    }
+
     /// <summary>
     /// The flash of an exploding sun: bright fireballs thrown outward that swell well past the
     /// sun's own glow.
