@@ -788,20 +788,20 @@ namespace ClawMachine
 
         #region Prizes Adder
 
-        void AddPrize(int i, int rr)
+        void AddPrize(int i, int prizeType)
         {
             float rnd = 1.5f;
 
             // Half the prizes spawn clear of the chute's strip in Z, the other half clear of its
             // strip in X, so none appears over the chute.
-            int OSRoll = r.Next(0, 2);
+            int spawnSide = r.Next(0, 2);
 
             Vector3 pos = Vector3.Zero;
 
             float prizeRandomizer = 1.5f;
             float prizeSizeMult = 1.5f;
 
-            if (OSRoll == 0)
+            if (spawnSide == 0)
                 pos = new Vector3(r.Next((int)vBaseMinPos.X, (int)vBaseMaxPos.X),
                             machineBaseHeight + machineCaseHeight - r.Next(7, 10),
                             r.Next((int)vBaseMinPos.Z, (int)(vBaseMaxPos.Z - machineChuteSize)));
@@ -810,7 +810,7 @@ namespace ClawMachine
                             machineBaseHeight + machineCaseHeight - r.Next(7, 10),
                             r.Next((int)vBaseMinPos.Z, (int)vBaseMaxPos.Z));
 
-            if (rr == 0)
+            if (prizeType == 0)
             {
                 // rnd is between 1.5 and 3.0; the same rnd scales both the collision box and the
                 // model so they match.
@@ -819,98 +819,98 @@ namespace ClawMachine
             new CompoundShapeEntry(new BoxShape(0.3f*rnd, 1f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 1)
+            else if (prizeType == 1)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.2f*rnd, 0.8f*rnd, 1.45f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 2)
+            else if (prizeType == 2)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.25f*rnd, 0.7f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 3)
+            else if (prizeType == 3)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.25f*rnd, 0.8f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 4)
+            else if (prizeType == 4)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.2f*rnd, 1.4f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 5)
+            else if (prizeType == 5)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.3f*rnd, 1f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 6)
+            else if (prizeType == 6)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.25f*rnd, 1f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 7)
+            else if (prizeType == 7)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.25f*rnd, 0.8f*rnd, 1.6f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 8)
+            else if (prizeType == 8)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.25f*rnd, 0.65f*rnd, 1.75f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 9)
+            else if (prizeType == 9)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.25f*rnd, 0.65f*rnd, 1.6f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 10)
+            else if (prizeType == 10)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.35f*rnd, 0.85f*rnd, 1.6f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 11)
+            else if (prizeType == 11)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.35f*rnd, 0.7f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 12)
+            else if (prizeType == 12)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.35f*rnd, 0.7f*rnd, 1.5f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 13)
+            else if (prizeType == 13)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
             new CompoundShapeEntry(new BoxShape(0.25f*rnd, 0.65f*rnd, 1.6f*rnd),new RigidTransform(pos,Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((MathHelper.ToRadians(0f))))),1f)};
                 eBoxes[i] = new CompoundBody(bigList, 0.5f);
             }
-            else if (rr == 14)
+            else if (prizeType == 14)
             {
                 rnd = (float)r.NextDouble() * prizeRandomizer + prizeSizeMult;
                 List<CompoundShapeEntry> bigList = new List<CompoundShapeEntry>() {
@@ -934,77 +934,77 @@ namespace ClawMachine
 
             #region Fishes
 
-            if (rr == 0)
+            if (prizeType == 0)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish01, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 1)
+            else if (prizeType == 1)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish02, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 2)
+            else if (prizeType == 2)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish03, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 3)
+            else if (prizeType == 3)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish04, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 4)
+            else if (prizeType == 4)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish05, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 5)
+            else if (prizeType == 5)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish06, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 6)
+            else if (prizeType == 6)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish07, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 7)
+            else if (prizeType == 7)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish08, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 8)
+            else if (prizeType == 8)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish09, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 9)
+            else if (prizeType == 9)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish10, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 10)
+            else if (prizeType == 10)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish11, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 11)
+            else if (prizeType == 11)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish12, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 12)
+            else if (prizeType == 12)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish13, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 13)
+            else if (prizeType == 13)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish14, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0 * rnd + Vector3.Forward * 0f * rnd));
             }
-            else if (rr == 14)
+            else if (prizeType == 14)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], fish15, Game1.drawer);
                 boxModels[i].LocalTransform *= (Matrix.CreateScale(rnd * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0.05f * rnd + Vector3.Forward * 0f * rnd));
@@ -1301,11 +1301,11 @@ namespace ClawMachine
                 if (prizeDelay > 0)
                 {
 
-                    // The upper bound of Next is exclusive, so rre falls in 0..14, matching the
-                    // fifteen shape and model branches in AddPrize; a wider range would leave
+                    // The upper bound of Next is exclusive, so prizeType falls in 0..14, matching
+                    // the fifteen shape and model branches in AddPrize; a wider range would leave
                     // eBoxes[i] null and pUp[i] would be built on a null entity.
-                    int rre = r.Next(0, 15);
-                    AddPrize(currentPrizes, rre);
+                    int prizeType = r.Next(0, 15);
+                    AddPrize(currentPrizes, prizeType);
                     prizeDelay = 0;
                     currentPrizes++;
 

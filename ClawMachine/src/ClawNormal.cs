@@ -356,29 +356,29 @@ namespace ClawMachine
             //Floor
             //Inner container
             //Configuration
-            int _mbd = 0;
+            int floorDrawGroup = 0;
 
             // eFloor1 spans the full width but stops machineChuteSize short in Z. Example: a
             // length of 22 minus 7.2 gives 14.8, centred at -3.6, so it covers Z from -11 to 3.8.
             eFloor1 = new Box(new Vector3(0, machineBaseHeight - machineThickness / 2, -machineLength / 2 + (machineLength - machineChuteSize) / 2), machineWidth, machineThickness, machineLength - machineChuteSize);
             Game1.space.Add(eFloor1);
-            if (showBepuContainer) { Game1.drawer.Add(eFloor1, _mbd); }
+            if (showBepuContainer) { Game1.drawer.Add(eFloor1, floorDrawGroup); }
 
             // eFloor2 fills the remaining Z strip but is machineChuteSize narrower in X. It covers
             // X from -3.8 to 11, which leaves a 7.2 by 7.2 hole at the low-X, high-Z corner; that
             // hole is the chute.
             eFloor2 = new Box(new Vector3(machineChuteSize / 2, machineBaseHeight - machineThickness / 2, this.eFloor1.Position.Z + eFloor1.Length / 2 + machineChuteSize / 2), machineWidth - machineChuteSize, machineThickness, machineChuteSize);
             Game1.space.Add(eFloor2);
-            if (showBepuContainer) { Game1.drawer.Add(eFloor2, _mbd); }
+            if (showBepuContainer) { Game1.drawer.Add(eFloor2, floorDrawGroup); }
 
             //Chute
             eChuteBack = new Box(this.eFloor1.Position + new Vector3(-eFloor1.HalfWidth + machineChuteSize / 2, -machineBaseHeight / 2 + machineChuteHeight / 2, eFloor1.HalfLength), machineChuteSize, machineBaseHeight + machineChuteHeight, machineThickness / 2);
             Game1.space.Add(eChuteBack);
-            if (showBepuContainer) { Game1.drawer.Add(eChuteBack, _mbd); }
+            if (showBepuContainer) { Game1.drawer.Add(eChuteBack, floorDrawGroup); }
 
             eChuteRight = new Box(this.eFloor2.Position + new Vector3(-eFloor2.HalfWidth - machineThickness / 4, -machineBaseHeight / 2 + machineChuteHeight / 2, 0), machineThickness / 2, machineBaseHeight + machineChuteHeight, eFloor2.Length - machineThickness / 2);
             Game1.space.Add(eChuteRight);
-            if (showBepuContainer) { Game1.drawer.Add(eChuteRight, _mbd); }
+            if (showBepuContainer) { Game1.drawer.Add(eChuteRight, floorDrawGroup); }
 
             // These blockers rise above the chute lip to the ceiling. Their effect depends
             // entirely on the cgBlocker collision rules below.
@@ -459,17 +459,17 @@ namespace ClawMachine
             }
         }
         /// <summary>
-        /// Creates prize i with shape type rr (0 to 7). Any other rr leaves eBoxes[i] null, and the
-        /// lines after the shape block would then throw.
+        /// Creates prize i with shape type prizeType (0 to 7). Any other prizeType leaves eBoxes[i]
+        /// null, and the lines after the shape block would then throw.
         /// </summary>
-        private void AddPrize(int i, int rr)
+        private void AddPrize(int i, int prizeType)
         {
             float sizeScale = 1.5f;
-            int _rr2 = r.Next(0, 2);
+            int spawnSide = r.Next(0, 2);
             Vector3 pos = Vector3.Zero;
 
             //Pick location from left or right side
-            if (_rr2 == 0)
+            if (spawnSide == 0)
             {
                 // Random.Next excludes its upper bound, and the casts truncate toward zero. Spawn
                 // X and Z are therefore whole numbers strictly below the max bound.
@@ -483,7 +483,7 @@ namespace ClawMachine
             //Generate random prize model
 
             //Bear
-            if (rr == 0)
+            if (prizeType == 0)
             {
                 // Each type scales its collision boxes and its model by the same random sizeScale.
                 // This keeps the drawn mesh aligned with the physics shape.
@@ -494,7 +494,7 @@ namespace ClawMachine
                 }, 0.5f);
             }
             //Duck
-            if (rr == 1)
+            if (prizeType == 1)
             {
                 sizeScale = (float)r.NextDouble() * 1f + 1.5f;
                 eBoxes[i] = new CompoundBody(new List<CompoundShapeEntry>
@@ -506,7 +506,7 @@ namespace ClawMachine
                 }, 0.5f);
             }
             //Teddy
-            if (rr == 2)
+            if (prizeType == 2)
             {
                 sizeScale = (float)r.NextDouble() * 1.5f + 1;
                 eBoxes[i] = new CompoundBody(new List<CompoundShapeEntry>
@@ -517,7 +517,7 @@ namespace ClawMachine
                 }, 0.5f);
             }
             //Crate
-            if (rr == 3)
+            if (prizeType == 3)
             {
                 sizeScale = (float)r.NextDouble() * 2f + 1;
                 eBoxes[i] = new CompoundBody(new List<CompoundShapeEntry>
@@ -526,7 +526,7 @@ namespace ClawMachine
                 }, 0.5f);
             }
             //Giraffe
-            if (rr == 4)
+            if (prizeType == 4)
             {
                 sizeScale = (float)r.NextDouble() * 1f + 0.5f;
                 eBoxes[i] = new CompoundBody(new List<CompoundShapeEntry>
@@ -535,7 +535,7 @@ namespace ClawMachine
                 }, 0.5f);
             }
             //Soccerball
-            if (rr == 5)
+            if (prizeType == 5)
             {
                 sizeScale = (float)r.NextDouble() * 1f + 0.75f;
                 eBoxes[i] = new CompoundBody(new List<CompoundShapeEntry>
@@ -544,7 +544,7 @@ namespace ClawMachine
                 }, 0.5f);
             }
             //Rabbit
-            if (rr == 6)
+            if (prizeType == 6)
             {
                 sizeScale = (float)r.NextDouble() * 1f + 1.3f;
                 eBoxes[i] = new CompoundBody(new List<CompoundShapeEntry>
@@ -554,7 +554,7 @@ namespace ClawMachine
                 }, 0.5f);
             }
             //Teddy2
-            if (rr == 7)
+            if (prizeType == 7)
             {
                 sizeScale = (float)r.NextDouble() * 1f + 1.3f;
                 eBoxes[i] = new CompoundBody(new List<CompoundShapeEntry>
@@ -575,72 +575,72 @@ namespace ClawMachine
             Game1.space.Add(eBoxes[i]);
 
             //Add models
-            if (rr == 0)
+            if (prizeType == 0)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize01, Game1.drawer);
             }
-            else if (rr == 1)
+            else if (prizeType == 1)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize02, Game1.drawer);
             }
-            else if (rr == 2)
+            else if (prizeType == 2)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize03, Game1.drawer);
             }
-            else if (rr == 3)
+            else if (prizeType == 3)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize04, Game1.drawer);
             }
-            else if (rr == 4)
+            else if (prizeType == 4)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize05, Game1.drawer);
             }
-            else if (rr == 5)
+            else if (prizeType == 5)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize06, Game1.drawer);
             }
-            else if (rr == 6)
+            else if (prizeType == 6)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize07, Game1.drawer);
             }
-            else if (rr == 7)
+            else if (prizeType == 7)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize08, Game1.drawer);
             }
 
             //Fix model orientation
-            if (rr == 0)
+            if (prizeType == 0)
             {
                 // These per-type scale and offset values fit each imported mesh to its collision
                 // boxes. Changing a box size in the shape block requires changing the matching
                 // line here.
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.005f) * Matrix.CreateTranslation(Vector3.Down * 0.55f * sizeScale + Vector3.Forward * 0.1f * sizeScale);
             }
-            if (rr == 1)
+            if (prizeType == 1)
             {
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.02f) * Matrix.CreateTranslation(Vector3.Down * 1.1f * sizeScale + Vector3.Forward * 0.12f * sizeScale);
             }
-            if (rr == 2)
+            if (prizeType == 2)
             {
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.12f) * Matrix.CreateTranslation(Vector3.Down * 0.22f * sizeScale + Vector3.Backward * 0.4f * sizeScale + Vector3.Right * 0.32f * sizeScale);
             }
-            if (rr == 3)
+            if (prizeType == 3)
             {
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.01f) * Matrix.CreateTranslation(Vector3.Down * 0 * sizeScale + Vector3.Backward * 0.6f * sizeScale + Vector3.Right * 0 * sizeScale);
             }
-            if (rr == 4)
+            if (prizeType == 4)
             {
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.5f) * Matrix.CreateTranslation(Vector3.Down * 0.6f * sizeScale + Vector3.Forward * 0 * sizeScale + Vector3.Right * 0 * sizeScale);
             }
-            if (rr == 5)
+            if (prizeType == 5)
             {
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.01f) * Matrix.CreateTranslation(Vector3.Down * 0 * sizeScale + Vector3.Forward * 0 * sizeScale + Vector3.Right * 0 * sizeScale);
             }
-            if (rr == 6)
+            if (prizeType == 6)
             {
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.1f) * Matrix.CreateTranslation(Vector3.Down * 1.2f * sizeScale + Vector3.Backward * -0f * sizeScale + Vector3.Right * 0 * sizeScale);
             }
-            if (rr == 7)
+            if (prizeType == 7)
             {
                 boxModels[i].LocalTransform *= Matrix.CreateScale(sizeScale * 0.16f) * Matrix.CreateTranslation(Vector3.Down * 0.15f * sizeScale + Vector3.Backward * 0f * sizeScale + Vector3.Right * 0 * sizeScale);
             }
@@ -876,8 +876,8 @@ namespace ClawMachine
                     sY += 0.1f;
                     //Choose next prize type
 
-                    int tempR = r.Next(0, 8);
-                    AddPrize(currentPrizes, tempR);
+                    int prizeType = r.Next(0, 8);
+                    AddPrize(currentPrizes, prizeType);
                     prizeDelay = 0;
                     currentPrizes++;
                 }

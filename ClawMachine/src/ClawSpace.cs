@@ -297,27 +297,27 @@ namespace ClawMachine
             Game1.space.Add(eFrontRightCorner);
             if (showBepuContainer) Game1.drawer.Add(eFrontRightCorner, 4);
 
-            int dLevel = 0;
+            int floorDrawGroup = 0;
             // The floor slab's top face is at machineBaseHeight (8). Floor1 spans Z −15 to 6.
             // Floor2 spans X −6 to 15 over the last 9 units of Z. This leaves a 9 × 9 chute hole
             // at X −15 to −6, Z 6 to 15.
             eFloor1 = new Box(new Vector3(0f, machineBaseHeight - machineThickness * space / 2f, -machineLength / 2f + (machineLength - machineChuteSize) / 2f), machineWidth, machineThickness * space, machineLength - machineChuteSize);
             Game1.space.Add(eFloor1);
-            if (showBepuContainer) Game1.drawer.Add(eFloor1, dLevel);
+            if (showBepuContainer) Game1.drawer.Add(eFloor1, floorDrawGroup);
 
             eFloor2 = new Box(new Vector3(machineChuteSize / 2f, machineBaseHeight - machineThickness * space / 2f, eFloor1.Position.Z + eFloor1.Length / 2f + machineChuteSize / 2f), machineWidth - machineChuteSize, machineThickness * space, machineChuteSize);
             Game1.space.Add(eFloor2);
-            if (showBepuContainer) Game1.drawer.Add(eFloor2, dLevel);
+            if (showBepuContainer) Game1.drawer.Add(eFloor2, floorDrawGroup);
 
             // The chute walls are built from the thick floor's centre. The upward shift of 50 /
             // 4.05 ≈ 12.35 roughly cancels the floor's 12.5-unit downward offset.
             eChuteBack = new Box(eFloor1.Position + new Vector3(-eFloor1.HalfWidth + machineChuteSize / 2f, -machineBaseHeight / 2f + machineChuteHeight/2f, eFloor1.HalfLength) + Vector3.Up * space / 4.05f, machineChuteSize, machineBaseHeight + machineChuteHeight, machineThickness);
             Game1.space.Add(eChuteBack);
-            if (showBepuContainer) Game1.drawer.Add(eChuteBack, dLevel);
+            if (showBepuContainer) Game1.drawer.Add(eChuteBack, floorDrawGroup);
 
             eChuteRight = new Box(eFloor2.Position + new Vector3(-eFloor2.HalfWidth - machineThickness / 4f, -machineBaseHeight / 2f + machineChuteHeight / 2f, 0f) + Vector3.Up * space / 4.05f, machineThickness / 2f, machineBaseHeight + machineChuteHeight, eFloor2.Length - machineThickness / 2f);
             Game1.space.Add(eChuteRight);
-            if (showBepuContainer) Game1.drawer.Add(eChuteRight, dLevel);
+            if (showBepuContainer) Game1.drawer.Add(eChuteRight, floorDrawGroup);
 
             // The blocker walls stand above the chute's edges up to the case top. The claw passes
             // through them (NoSolver) while prizes collide with them outside a round.
@@ -450,22 +450,23 @@ namespace ClawMachine
         /// Method adds a prize of a specific type to the ClawSpace logic
         /// </summary>
         /// <param name="i">Prize Position</param>
-        /// <param name="rr">Prize Type</param>
-        private void AddPrize(int i, int rr)
+        /// <param name="prizeType">Prize Type</param>
+        private void AddPrize(int i, int prizeType)
         {
             // Get Random Position For Prize Initial
             float springOffset = 0.1f;
             float size = 2f;
 
             // Prizes spawn in one of two rectangles that together cover the floor except the chute
-            // corner. g = 0 keeps Z at least 9 short of the front limit. g = 1 keeps X at least 9
-            // past the left limit. r.Next's upper bound is exclusive. The height is 21 minus 7–9.
-            int g = r.Next(0, 2);
+            // corner. spawnSide = 0 keeps Z at least 9 short of the front limit. spawnSide = 1 keeps
+            // X at least 9 past the left limit. r.Next's upper bound is exclusive. The height is 21
+            // minus 7–9.
+            int spawnSide = r.Next(0, 2);
             Vector3 pos = Vector3.Zero;
-            if (g == 0) pos = new Vector3(r.Next((int)vBaseMinPos.X, (int)vBaseMaxPos.X), machineBaseHeight + machineCaseHeight - r.Next(7, 10), r.Next((int)vBaseMinPos.Z, (int)(vBaseMaxPos.Z - machineChuteSize)));
+            if (spawnSide == 0) pos = new Vector3(r.Next((int)vBaseMinPos.X, (int)vBaseMaxPos.X), machineBaseHeight + machineCaseHeight - r.Next(7, 10), r.Next((int)vBaseMinPos.Z, (int)(vBaseMaxPos.Z - machineChuteSize)));
             else pos = new Vector3(r.Next((int)(vBaseMinPos.X + machineChuteSize), (int)vBaseMaxPos.X), machineBaseHeight + machineCaseHeight - r.Next(7, 10), r.Next((int)vBaseMinPos.Z, (int)vBaseMaxPos.Z));
 
-            if (rr == 0)
+            if (prizeType == 0)
             {
                 size = (float)r.NextDouble() * 1f + 1f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
@@ -474,7 +475,7 @@ namespace ClawMachine
                 // weighs 0.1. Black holes are created at 0.05.
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 1)
+            else if (prizeType == 1)
             {
                 size = (float)r.NextDouble() * 1.5f + 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
@@ -482,21 +483,21 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(2.25f * size, 0.2f * size, 0.5f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 2)
+            else if (prizeType == 2)
             {
                 size = (float)r.NextDouble() * 1.5f + 1f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.6f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 3)
+            else if (prizeType == 3)
             {
                 size = (float)r.NextDouble() * 1.5f + 1f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.6f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 4)
+            else if (prizeType == 4)
             {
                 size = (float)r.NextDouble() * 1.5f + 1f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
@@ -505,7 +506,7 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(2f * size, 0.3f * size, 0.45f * size), new RigidTransform(pos + Vector3.Down * 0.7f * size, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationY(MathHelper.ToRadians(90)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 5)
+            else if (prizeType == 5)
             {
                 size = (float)r.NextDouble() * 2f + 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
@@ -514,7 +515,7 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.5f * size, 0.5f * size, 1.5f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 6)
+            else if (prizeType == 6)
             {
                 size = (float)r.NextDouble() * 1.5f + 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
@@ -522,7 +523,7 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(1.25f * size, 0.2f * size, 1.25f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.Identity)), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 7)
+            else if (prizeType == 7)
             {
                 size = (float)r.NextDouble() * 2f + 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
@@ -530,21 +531,21 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new CylinderShape(1.35f * size, 0.2f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 8)
+            else if (prizeType == 8)
             {
                 size = (float)r.NextDouble() * 2.5f + 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.45f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 9)
+            else if (prizeType == 9)
             {
                 size = 1.2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.6f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
             }
-            else if (rr == 10)
+            else if (prizeType == 10)
             {
                 size = 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
@@ -567,57 +568,57 @@ namespace ClawMachine
             Game1.space.Add(eBoxes[i]);
 
             // Set Models
-            if (rr == 0)
+            if (prizeType == 0)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize01, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0f * size + Vector3.Forward * 0f * size);
             }
-            else if (rr == 1)
+            else if (prizeType == 1)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize02, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.15f) * Matrix.CreateTranslation(Vector3.Down * -0.1f * size + Vector3.Forward * 0f * size);
             }
-            else if (rr == 2)
+            else if (prizeType == 2)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize03, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0f * size + Vector3.Forward * 0f * size);
             }
-            else if (rr == 3)
+            else if (prizeType == 3)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize04, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0f * size + Vector3.Forward * 0f * size);
             }
-            else if (rr == 4)
+            else if (prizeType == 4)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize05, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.35f) * Matrix.CreateTranslation(Vector3.Down * -0.35f * size + Vector3.Forward * 0.1f * size + Vector3.Right * 0.1f * size);
             }
-            else if (rr == 5)
+            else if (prizeType == 5)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize06, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0.1f * size + Vector3.Left * 0.2f * size);
             }
-            else if (rr == 6)
+            else if (prizeType == 6)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize07, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.35f) * Matrix.CreateTranslation(Vector3.Down * 0.42f * size + Vector3.Forward * 0f * size + Vector3.Right * 0f * size);
             }
-            else if (rr == 7)
+            else if (prizeType == 7)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize08, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.2f) * Matrix.CreateTranslation(Vector3.Down * 0.8f * size + Vector3.Forward * 0f * size + Vector3.Right * 0f * size);
             }
-            else if (rr == 8)
+            else if (prizeType == 8)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], prize09, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.35f) * Matrix.CreateTranslation(Vector3.Down * 0.1f * size + Vector3.Forward * 0f * size + Vector3.Right * 0f * size);
             }
-            else if (rr == 9)
+            else if (prizeType == 9)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], sun, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0f * size + Vector3.Forward * 0f * size);
             }
-            else if (rr == 10)
+            else if (prizeType == 10)
             {
                 boxModels[i] = new DisplayEntityModel(eBoxes[i], blackhole, Game1.drawer);
                 boxModels[i].LocalTransform *= Matrix.CreateScale(size * 0.15f) * Matrix.CreateTranslation(Vector3.Down * 0f * size + Vector3.Forward * 0f * size);
@@ -861,8 +862,8 @@ namespace ClawMachine
 				{
 					// r.Next's upper bound is exclusive, so ordinary prizes are types 0–8. Types 9
 					// (sun) and 10 (black hole) are only created in the block below.
-					int rr = r.Next(0, 9);
-					AddPrize(currentPrizes, rr);
+					int prizeType = r.Next(0, 9);
+					AddPrize(currentPrizes, prizeType);
 
 					prizeDelay = 0f;
 					currentPrizes++;
