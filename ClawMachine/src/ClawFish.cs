@@ -698,33 +698,33 @@ namespace ClawMachine
 
 
             //Used to add in ForceFields to the machine for better 
-            Box div = new Box(eChuteBack.Position +
+            Box fieldBox = new Box(eChuteBack.Position +
                 Vector3.Backward * eChuteRight.Length / 2 +
                 Vector3.Up * machineCaseHeight / 1.5f,
                 machineChuteSize * .9f, machineCaseHeight - machineChuteHeight + machineThickness + 4f,
                 machineChuteSize * .9f);
 
-            Game1.space.Add(div);
+            Game1.space.Add(fieldBox);
 
-            shape = new BoundingBoxForceFieldShape(div.CollisionInformation.BoundingBox);
+            shape = new BoundingBoxForceFieldShape(fieldBox.CollisionInformation.BoundingBox);
             // This field pulls prizes down over the chute so a dropped prize falls in instead of
             // floating.
             ps = new PushField(shape, Vector3.Down * 10, 10, cgPrize);
             Game1.space.Add(ps);
 
-            Game1.space.Remove(div);
+            Game1.space.Remove(fieldBox);
 
-            div = new Box(eTop.Position +
+            fieldBox = new Box(eTop.Position +
                 Vector3.Down * 2, machineWidth, 4, machineLength);
 
-            Game1.space.Add(div);
+            Game1.space.Add(fieldBox);
 
-            shape = new BoundingBoxForceFieldShape(div.CollisionInformation.BoundingBox);
+            shape = new BoundingBoxForceFieldShape(fieldBox.CollisionInformation.BoundingBox);
             // A weak downward field below the roof keeps fish from gathering at the top.
             ps2 = new PushField(shape, Vector3.Down, 4, cgPrize);
             Game1.space.Add(ps2);
 
-            Game1.space.Remove(div);
+            Game1.space.Remove(fieldBox);
 
             #endregion
 
@@ -1127,14 +1127,14 @@ namespace ClawMachine
             //This is for storing the last claw position, obviously.
             vLastTargetPos = vTargetPos;
 
-            float clawWeightQ = 1f;
+            float clawMass = 1f;
             //1f = heavy
             //0.5f = ultralight
             //0.35f = extremely light
 
             //Start out with the beggining of the claw
             //This is the main holder for the claw.
-            eBase = new Box(vTargetPos, clawBaseHeight, clawBaseHeight, clawBaseHeight, clawWeightQ);
+            eBase = new Box(vTargetPos, clawBaseHeight, clawBaseHeight, clawBaseHeight, clawMass);
             eBase.CollisionInformation.CollisionRules.Group = cgClaw;
             Game1.space.Add(eBase);
             if (showBepuClaw)
@@ -1152,7 +1152,7 @@ namespace ClawMachine
             Game1.space.Add(aBase);
 
             //This is the bottom of where the claw attaches to the strap/rope in the game.
-            eClawBase = new Cylinder(vTargetPos + Vector3.Down * 2, 0.5f, 0.3f, clawWeightQ);
+            eClawBase = new Cylinder(vTargetPos + Vector3.Down * 2, 0.5f, 0.3f, clawMass);
             eClawBase.ActivityInformation.IsAlwaysActive = true;
             eClawBase.CollisionInformation.CollisionRules.Group = cgClaw;
             eClawBase.CollisionInformation.Events.InitialCollisionDetected += cClawHit;
@@ -1167,8 +1167,8 @@ namespace ClawMachine
             eClaws = new CompoundBody[numClaws];
             jClaws = new RevoluteJoint[numClaws];
 
-            //This is the calltback for handling how many claws there are.
-            float div = 360f / numClaws;
+            //Angle between neighbouring arms, in degrees
+            float clawAngle = 360f / numClaws;
 
             #region Claw Arm Setups
             //So for each claw we process, we loop through it, add the arms, and do calculations
@@ -1184,14 +1184,14 @@ namespace ClawMachine
                         new BoxShape(0.1f * clawScale * clawThickness, 1.2f * clawScale, 0.1f * clawScale * clawThickness),
                         new RigidTransform(eClawBase.Position +
                             Vector3.Transform(new Vector3(-0.75f * clawScale, -0.6f * clawScale, 0.0f * clawScale),
-                            Matrix.CreateRotationY(MathHelper.ToRadians(div * i))),
+                            Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))),
                         Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(-30)))),
                         1f));
                     listClawShapes.Add(new CompoundShapeEntry(
                         new BoxShape(0.1f * clawScale * clawThickness, 1.2f* clawScale, 0.1f * clawScale* clawThickness),
                         new RigidTransform(eClawBase.Position +
                             Vector3.Transform(new Vector3(-0.75f * clawScale, -1.54f * clawScale, 0.0f * clawScale),
-                            Matrix.CreateRotationY(MathHelper.ToRadians(div * i))),
+                            Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))),
                         Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(30)))),
                         1f));
                 }
@@ -1202,33 +1202,33 @@ namespace ClawMachine
                         new BoxShape(0.1f, 1.2f, 0.1f),
                         new RigidTransform(eClawBase.Position +
                             Vector3.Transform(new Vector3(-0.75f, -0.6f, 0.0f),
-                            Matrix.CreateRotationY(MathHelper.ToRadians(div * i))),
+                            Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))),
                         Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(-20)))),
                         1f));
                     listClawShapes.Add(new CompoundShapeEntry(
                         new BoxShape(0.1f, 1.4f, 0.1f),
                         new RigidTransform(eClawBase.Position +
                             Vector3.Transform(new Vector3(-0.75f, -1.84f, 0.0f),
-                            Matrix.CreateRotationY(MathHelper.ToRadians(div * i))),
+                            Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))),
                         Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(15)))),
                         1f));
                     listClawShapes.Add(new CompoundShapeEntry(
                         new BoxShape(0.1f, 0.8f, 0.1f),
                         new RigidTransform(eClawBase.Position +
                             Vector3.Transform(new Vector3(-0.75f, -2.9f, 0.0f),
-                            Matrix.CreateRotationY(MathHelper.ToRadians(div * i))),
+                            Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))),
                         Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(40)))),
                         1f));
 
                 }
                 //Compile the list (You could add it later just for the shape list that is)
                 //AND MUST BE ADDED LATER THAN BELOW OR ELSE THINGS GO WRONG!!
-                eClaws[i] = new CompoundBody(listClawShapes, (clawWeightQ * 0.1f));
+                eClaws[i] = new CompoundBody(listClawShapes, (clawMass * 0.1f));
                 eClaws[i].ActivityInformation.IsAlwaysActive = true;
                 eClaws[i].CollisionInformation.CollisionRules.Group = cgClaw;
                 eClaws[i].CollisionInformation.Events.InitialCollisionDetected += cClawArmHit;
 
-                eClaws[i].Orientation = eClaws[i].Orientation * Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationY(MathHelper.ToRadians(div * i)));
+                eClaws[i].Orientation = eClaws[i].Orientation * Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i)));
 
                 Game1.space.Add(eClaws[i]);
                 if (showBepuClaw)
@@ -1241,7 +1241,7 @@ namespace ClawMachine
                 //offset properly, because as it is the offset was like 90 degrees off.
                 jClaws[i] = new RevoluteJoint(eClawBase, eClaws[i],
                     (eClawBase.Position + (Vector3.Transform(new Vector3(-0.2f, -0.1f, 0.0f),
-                        Matrix.CreateRotationY(MathHelper.ToRadians(div * i))))),
+                        Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))))),
                         eClaws[i].OrientationMatrix.Forward);
                 jClaws[i].Motor.Settings.Mode = MotorMode.Servomechanism;
                 jClaws[i].Motor.IsActive = true;

@@ -45,7 +45,7 @@ namespace ClawMachine
 		public bool gameLost = false;
 		private bool outOfCredits = false;
 		private float loseDelay = 0f;
-		private float lastBlackHoleTime = 0f;
+		private float blackHoleSoundCooldown = 0f;
 
         // Machine Variables
         bool useTimer = true;
@@ -148,8 +148,8 @@ namespace ClawMachine
 		// - Game space initilization
         public ClawSpace(ContentManager content, GraphicsDevice graphics, bool UseTimer, bool UseCredits, int ClawType)
 		{
-			// This overrides the field's initial value before the prize arrays are sized at
-			// 414–416. With 3 suns and 3 black holes, indices 0–23 are ordinary prizes, 24–26 are
+			// This overrides the field's initial value before the prize arrays are sized
+			// below. With 3 suns and 3 black holes, indices 0–23 are ordinary prizes, 24–26 are
 			// suns and 27–29 are black holes. The handlers find the special bodies by the offsets
 			// numPrizes-6 through numPrizes-1, so numPrizes must equal the array length.
 			numPrizes = 30;
@@ -264,36 +264,36 @@ namespace ClawMachine
             ResetClaw();
 
             // Create Machine Container
-            float space = 50f;
+            float wallThicknessScale = 50f;
 
             // Walls are 25 units thick (0.5 × 50) to stop fast bodies tunnelling. Each is centred
             // 12.5 beyond the case edge so its inner face lies on ±15.
-            eBack = new Box(new Vector3(0f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, -machineLength / 2f - machineThickness * space / 2f), machineWidth, machineCaseHeight, machineThickness * space);
+            eBack = new Box(new Vector3(0f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, -machineLength / 2f - machineThickness * wallThicknessScale / 2f), machineWidth, machineCaseHeight, machineThickness * wallThicknessScale);
             Game1.space.Add(eBack);
             if (showBepuContainer) Game1.drawer.Add(eBack, 6);
 
-            eLeft = new Box(new Vector3(-machineWidth / 2f - machineThickness * space / 2f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, 0f), machineThickness * space, machineCaseHeight, machineLength);
+            eLeft = new Box(new Vector3(-machineWidth / 2f - machineThickness * wallThicknessScale / 2f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, 0f), machineThickness * wallThicknessScale, machineCaseHeight, machineLength);
             Game1.space.Add(eLeft);
 
-            eRight = new Box(new Vector3(machineWidth / 2f + machineThickness * space / 2f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, 0f), machineThickness * space, machineCaseHeight, machineLength);
+            eRight = new Box(new Vector3(machineWidth / 2f + machineThickness * wallThicknessScale / 2f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, 0f), machineThickness * wallThicknessScale, machineCaseHeight, machineLength);
             Game1.space.Add(eRight);
 
-            eFront = new Box(new Vector3(0f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, machineLength / 2f + machineThickness * space / 2f), machineWidth, machineCaseHeight, machineThickness * space);
+            eFront = new Box(new Vector3(0f, machineBaseHeight + machineCaseHeight - machineCaseHeight / 2f, machineLength / 2f + machineThickness * wallThicknessScale / 2f), machineWidth, machineCaseHeight, machineThickness * wallThicknessScale);
             Game1.space.Add(eFront);
 
-            eBackLeftCorner = new Box(new Vector3(-machineWidth / 2f - machineThickness * space / 2f, (machineBaseHeight + machineCaseHeight) / 2f, -machineLength / 2f - machineThickness * space / 2f), machineThickness * space, machineCaseHeight + machineBaseHeight, machineThickness * space);
+            eBackLeftCorner = new Box(new Vector3(-machineWidth / 2f - machineThickness * wallThicknessScale / 2f, (machineBaseHeight + machineCaseHeight) / 2f, -machineLength / 2f - machineThickness * wallThicknessScale / 2f), machineThickness * wallThicknessScale, machineCaseHeight + machineBaseHeight, machineThickness * wallThicknessScale);
             Game1.space.Add(eBackLeftCorner);
             if (showBepuContainer) Game1.drawer.Add(eBackLeftCorner, 4);
 
-            eBackRightCorner = new Box(new Vector3(machineWidth / 2f + machineThickness * space / 2f, (machineBaseHeight + machineCaseHeight) / 2f, -machineLength / 2f - machineThickness * space / 2f), machineThickness * space, machineCaseHeight + machineBaseHeight, machineThickness * space);
+            eBackRightCorner = new Box(new Vector3(machineWidth / 2f + machineThickness * wallThicknessScale / 2f, (machineBaseHeight + machineCaseHeight) / 2f, -machineLength / 2f - machineThickness * wallThicknessScale / 2f), machineThickness * wallThicknessScale, machineCaseHeight + machineBaseHeight, machineThickness * wallThicknessScale);
             Game1.space.Add(eBackRightCorner);
             if (showBepuContainer) Game1.drawer.Add(eBackRightCorner, 4);
 
-            eFrontLeftCorner = new Box(new Vector3(-machineWidth / 2f - machineThickness * space / 2f, (machineBaseHeight + machineCaseHeight) / 2f, machineLength / 2f + machineThickness * space / 2f), machineThickness * space, machineCaseHeight + machineBaseHeight, machineThickness * space);
+            eFrontLeftCorner = new Box(new Vector3(-machineWidth / 2f - machineThickness * wallThicknessScale / 2f, (machineBaseHeight + machineCaseHeight) / 2f, machineLength / 2f + machineThickness * wallThicknessScale / 2f), machineThickness * wallThicknessScale, machineCaseHeight + machineBaseHeight, machineThickness * wallThicknessScale);
             Game1.space.Add(eFrontLeftCorner);
             if (showBepuContainer) Game1.drawer.Add(eFrontLeftCorner, 4);
 
-            eFrontRightCorner = new Box(new Vector3(machineWidth / 2f + machineThickness * space / 2f, (machineBaseHeight + machineCaseHeight) / 2f, machineLength / 2f + machineThickness * space / 2f), machineThickness * space, machineCaseHeight + machineBaseHeight, machineThickness * space);
+            eFrontRightCorner = new Box(new Vector3(machineWidth / 2f + machineThickness * wallThicknessScale / 2f, (machineBaseHeight + machineCaseHeight) / 2f, machineLength / 2f + machineThickness * wallThicknessScale / 2f), machineThickness * wallThicknessScale, machineCaseHeight + machineBaseHeight, machineThickness * wallThicknessScale);
             Game1.space.Add(eFrontRightCorner);
             if (showBepuContainer) Game1.drawer.Add(eFrontRightCorner, 4);
 
@@ -301,21 +301,21 @@ namespace ClawMachine
             // The floor slab's top face is at machineBaseHeight (8). Floor1 spans Z −15 to 6.
             // Floor2 spans X −6 to 15 over the last 9 units of Z. This leaves a 9 × 9 chute hole
             // at X −15 to −6, Z 6 to 15.
-            eFloor1 = new Box(new Vector3(0f, machineBaseHeight - machineThickness * space / 2f, -machineLength / 2f + (machineLength - machineChuteSize) / 2f), machineWidth, machineThickness * space, machineLength - machineChuteSize);
+            eFloor1 = new Box(new Vector3(0f, machineBaseHeight - machineThickness * wallThicknessScale / 2f, -machineLength / 2f + (machineLength - machineChuteSize) / 2f), machineWidth, machineThickness * wallThicknessScale, machineLength - machineChuteSize);
             Game1.space.Add(eFloor1);
             if (showBepuContainer) Game1.drawer.Add(eFloor1, floorDrawGroup);
 
-            eFloor2 = new Box(new Vector3(machineChuteSize / 2f, machineBaseHeight - machineThickness * space / 2f, eFloor1.Position.Z + eFloor1.Length / 2f + machineChuteSize / 2f), machineWidth - machineChuteSize, machineThickness * space, machineChuteSize);
+            eFloor2 = new Box(new Vector3(machineChuteSize / 2f, machineBaseHeight - machineThickness * wallThicknessScale / 2f, eFloor1.Position.Z + eFloor1.Length / 2f + machineChuteSize / 2f), machineWidth - machineChuteSize, machineThickness * wallThicknessScale, machineChuteSize);
             Game1.space.Add(eFloor2);
             if (showBepuContainer) Game1.drawer.Add(eFloor2, floorDrawGroup);
 
             // The chute walls are built from the thick floor's centre. The upward shift of 50 /
             // 4.05 ≈ 12.35 roughly cancels the floor's 12.5-unit downward offset.
-            eChuteBack = new Box(eFloor1.Position + new Vector3(-eFloor1.HalfWidth + machineChuteSize / 2f, -machineBaseHeight / 2f + machineChuteHeight/2f, eFloor1.HalfLength) + Vector3.Up * space / 4.05f, machineChuteSize, machineBaseHeight + machineChuteHeight, machineThickness);
+            eChuteBack = new Box(eFloor1.Position + new Vector3(-eFloor1.HalfWidth + machineChuteSize / 2f, -machineBaseHeight / 2f + machineChuteHeight/2f, eFloor1.HalfLength) + Vector3.Up * wallThicknessScale / 4.05f, machineChuteSize, machineBaseHeight + machineChuteHeight, machineThickness);
             Game1.space.Add(eChuteBack);
             if (showBepuContainer) Game1.drawer.Add(eChuteBack, floorDrawGroup);
 
-            eChuteRight = new Box(eFloor2.Position + new Vector3(-eFloor2.HalfWidth - machineThickness / 4f, -machineBaseHeight / 2f + machineChuteHeight / 2f, 0f) + Vector3.Up * space / 4.05f, machineThickness / 2f, machineBaseHeight + machineChuteHeight, eFloor2.Length - machineThickness / 2f);
+            eChuteRight = new Box(eFloor2.Position + new Vector3(-eFloor2.HalfWidth - machineThickness / 4f, -machineBaseHeight / 2f + machineChuteHeight / 2f, 0f) + Vector3.Up * wallThicknessScale / 4.05f, machineThickness / 2f, machineBaseHeight + machineChuteHeight, eFloor2.Length - machineThickness / 2f);
             Game1.space.Add(eChuteRight);
             if (showBepuContainer) Game1.drawer.Add(eChuteRight, floorDrawGroup);
 
@@ -348,7 +348,7 @@ namespace ClawMachine
             Game1.space.Add(eFrontBase);
             if (showBepuContainer) Game1.drawer.Add(eFrontBase, 6);
 
-            eTop = new Box(Vector3.Up * (machineBaseHeight + machineCaseHeight + machineThickness * space / 2f), machineWidth + machineThickness * space * 2f, machineThickness * space, machineLength + machineThickness * 2f * space);
+            eTop = new Box(Vector3.Up * (machineBaseHeight + machineCaseHeight + machineThickness * wallThicknessScale / 2f), machineWidth + machineThickness * wallThicknessScale * 2f, machineThickness * wallThicknessScale, machineLength + machineThickness * 2f * wallThicknessScale);
             Game1.space.Add(eTop);
             if (showBepuContainer) Game1.drawer.Add(eTop, 6);
 
@@ -404,7 +404,7 @@ namespace ClawMachine
             Game1.space.Remove(b);
 
             // Add Slowdown Field Above Chute
-            b = new Box(eTop.Position + Vector3.Down * (machineThickness * space / 2f + 2f), machineWidth, 4f, machineLength);
+            b = new Box(eTop.Position + Vector3.Down * (machineThickness * wallThicknessScale / 2f + 2f), machineWidth, 4f, machineLength);
             Game1.space.Add(b);
             bbfs = new BoundingBoxForceFieldShape(b.CollisionInformation.BoundingBox);
             ps2 = new PushField(bbfs, Vector3.Down, 2f, cgPrize);
@@ -454,7 +454,7 @@ namespace ClawMachine
         private void AddPrize(int i, int prizeType)
         {
             // Get Random Position For Prize Initial
-            float springOffset = 0.1f;
+            float prizeMass = 0.1f;
             float size = 2f;
 
             // Prizes spawn in one of two rectangles that together cover the floor except the chute
@@ -473,7 +473,7 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.9f * size, 0.5f * size, 1.4f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 // The second CompoundBody argument is the body's mass, so every ordinary prize
                 // weighs 0.1. Black holes are created at 0.05.
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 1)
             {
@@ -481,21 +481,21 @@ namespace ClawMachine
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(1f * size, 0.2f * size, 1.75f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(2.25f * size, 0.2f * size, 0.5f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 2)
             {
                 size = (float)r.NextDouble() * 1.5f + 1f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.6f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 3)
             {
                 size = (float)r.NextDouble() * 1.5f + 1f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.6f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 4)
             {
@@ -504,7 +504,7 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(1f * size, 0.7f * size, 1f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.Identity)), 1f));
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(2f * size, 0.3f * size, 0.45f * size), new RigidTransform(pos + Vector3.Down * 0.7f * size, Quaternion.CreateFromRotationMatrix(Matrix.Identity)), 1f));
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(2f * size, 0.3f * size, 0.45f * size), new RigidTransform(pos + Vector3.Down * 0.7f * size, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationY(MathHelper.ToRadians(90)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 5)
             {
@@ -513,7 +513,7 @@ namespace ClawMachine
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f * size, 1f * size, 1.5f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(45)))), 1f));
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f * size, 1f * size, 1.5f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(-45)))), 1f));
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.5f * size, 0.5f * size, 1.5f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 6)
             {
@@ -521,7 +521,7 @@ namespace ClawMachine
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.4f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(1.25f * size, 0.2f * size, 1.25f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.Identity)), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 7)
             {
@@ -529,28 +529,28 @@ namespace ClawMachine
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new CylinderShape(0.95f * size, 0.3f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
                 bLocalEntries.Add(new CompoundShapeEntry(new CylinderShape(1.35f * size, 0.2f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 8)
             {
                 size = (float)r.NextDouble() * 2.5f + 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.45f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 9)
             {
                 size = 1.2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.6f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass);
             }
             else if (prizeType == 10)
             {
                 size = 2f;
                 List<CompoundShapeEntry> bLocalEntries = new List<CompoundShapeEntry>();
                 bLocalEntries.Add(new CompoundShapeEntry(new SphereShape(0.6f * size), new RigidTransform(pos, Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(0)))), 1f));
-                eBoxes[i] = new CompoundBody(bLocalEntries, springOffset * 0.5f);
+                eBoxes[i] = new CompoundBody(bLocalEntries, prizeMass * 0.5f);
             }
 
             // Set Rotation
@@ -778,7 +778,7 @@ namespace ClawMachine
             jClaws = new RevoluteJoint[numClaws];
             // The arms are spaced evenly around the head. For example, 5 claws are 72° apart. The
             // same angle turns each arm's shape, its body and its hinge point.
-            float aDiv = 360f / numClaws;
+            float clawAngle = 360f / numClaws;
 
             for (int i = 0; i < numClaws; i++)
             {
@@ -787,14 +787,14 @@ namespace ClawMachine
 
                 if (clawSegments == 2)
                 {
-                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f * clawScale * clawThickness, 1.2f * clawScale, 0.1f * clawScale * clawThickness), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f * clawScale, -0.6f * clawScale, 0f * clawScale), Matrix.CreateRotationY(MathHelper.ToRadians(aDiv * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(-30)))), 1f));
-                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f * clawScale * clawThickness, 1.2f * clawScale, 0.1f * clawScale * clawThickness), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f * clawScale, -1.54f * clawScale, 0f * clawScale), Matrix.CreateRotationY(MathHelper.ToRadians(aDiv * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(30)))), 1f));
+                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f * clawScale * clawThickness, 1.2f * clawScale, 0.1f * clawScale * clawThickness), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f * clawScale, -0.6f * clawScale, 0f * clawScale), Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(-30)))), 1f));
+                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f * clawScale * clawThickness, 1.2f * clawScale, 0.1f * clawScale * clawThickness), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f * clawScale, -1.54f * clawScale, 0f * clawScale), Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(30)))), 1f));
                 }
                 else if (clawSegments == 3)
                 {
-                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f, 1.2f, 0.1f), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f, -0.6f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(aDiv * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(-20)))), 1f));
-                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f, 1.4f, 0.1f), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f, -1.84f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(aDiv * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(15)))), 1f));
-                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f, 0.8f, 0.1f), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f, -2.9f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(aDiv * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(40)))), 1f));
+                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f, 1.2f, 0.1f), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f, -0.6f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(-20)))), 1f));
+                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f, 1.4f, 0.1f), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f, -1.84f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(15)))), 1f));
+                    bLocalEntries.Add(new CompoundShapeEntry(new BoxShape(0.1f, 0.8f, 0.1f), new RigidTransform(eClawBase.Position + Vector3.Transform(new Vector3(-0.75f, -2.9f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))), Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ(MathHelper.ToRadians(40)))), 1f));
                 }
 
                 // Add Arms
@@ -803,12 +803,12 @@ namespace ClawMachine
                 eClaws[i].CollisionInformation.CollisionRules.Group = cgClaw;
                 eClaws[i].CollisionInformation.Events.InitialCollisionDetected += new InitialCollisionDetectedEventHandler<EntityCollidable>(cClawArmHit);
                 eClaws[i].CollisionInformation.Events.CollisionEnded += new CollisionEndedEventHandler<EntityCollidable>(cClawArmLostHole);
-                eClaws[i].Orientation *= Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationY(MathHelper.ToRadians(aDiv * i)));
+                eClaws[i].Orientation *= Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i)));
                 Game1.space.Add(eClaws[i]);
                 if (showBepuClaw) Game1.drawer.Add(eClaws[i], 5);
 
                 // Create Item To Connect Claw Arms To Base
-                jClaws[i] = new RevoluteJoint(eClawBase, eClaws[i], eClawBase.Position + Vector3.Transform(new Vector3(-0.2f, -0.1f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(aDiv * i))), eClaws[i].OrientationMatrix.Forward);
+                jClaws[i] = new RevoluteJoint(eClawBase, eClaws[i], eClawBase.Position + Vector3.Transform(new Vector3(-0.2f, -0.1f, 0f), Matrix.CreateRotationY(MathHelper.ToRadians(clawAngle * i))), eClaws[i].OrientationMatrix.Forward);
                 jClaws[i].Motor.Settings.Mode = MotorMode.Servomechanism;
                 jClaws[i].Motor.IsActive = true;
                 Game1.space.Add(jClaws[i]);
@@ -1417,8 +1417,8 @@ namespace ClawMachine
                 mz = 0f;
 
             // Black Hole Sound Cooldown
-            if (lastBlackHoleTime > 0) { lastBlackHoleTime -= dt; }
-			if (lastBlackHoleTime < 0) lastBlackHoleTime = 0;
+            if (blackHoleSoundCooldown > 0) { blackHoleSoundCooldown -= dt; }
+			if (blackHoleSoundCooldown < 0) blackHoleSoundCooldown = 0;
 
 			// The previous-frame values are kept so the timer tick logic can detect a change in
 			// the rounded second.
@@ -1566,7 +1566,7 @@ namespace ClawMachine
 				System.Console.WriteLine((string)other.Tag + " exploded");
 				gBlackHole1.IsUpdating = true;
 
-				if (lastBlackHoleTime == 0) sBlackhole.Play(0.6f, 0f, 0f);
+				if (blackHoleSoundCooldown == 0) sBlackhole.Play(0.6f, 0f, 0f);
 			}
 
 			if ((string)other.Tag == (numPrizes - 2).ToString() && gBlackHole2.IsUpdating == false)
@@ -1574,7 +1574,7 @@ namespace ClawMachine
 				System.Console.WriteLine((string)other.Tag + " exploded");
 				gBlackHole2.IsUpdating = true;
 
-				if (lastBlackHoleTime == 0) sBlackhole.Play(0.6f, 0f, 0f);
+				if (blackHoleSoundCooldown == 0) sBlackhole.Play(0.6f, 0f, 0f);
 			}
 
 			if ((string)other.Tag == (numPrizes - 1).ToString() && gBlackHole3.IsUpdating == false)
@@ -1582,7 +1582,7 @@ namespace ClawMachine
 				System.Console.WriteLine((string)other.Tag + " exploded");
 				gBlackHole3.IsUpdating = true;
 
-				if (lastBlackHoleTime == 0) sBlackhole.Play(0.6f, 0f, 0f);
+				if (blackHoleSoundCooldown == 0) sBlackhole.Play(0.6f, 0f, 0f);
 			}
 		}
 
@@ -1598,17 +1598,17 @@ namespace ClawMachine
 			if ((string)other.Tag == (numPrizes - 3).ToString() && gBlackHole1.IsUpdating == true)
 			{
 				gBlackHole1.IsUpdating = false;
-				lastBlackHoleTime = 0.5f;
+				blackHoleSoundCooldown = 0.5f;
 			}
 			if ((string)other.Tag == (numPrizes - 2).ToString() && gBlackHole2.IsUpdating == true)
 			{
 				gBlackHole2.IsUpdating = false;
-				lastBlackHoleTime = 0.5f;
+				blackHoleSoundCooldown = 0.5f;
 			}
 			if ((string)other.Tag == (numPrizes - 1).ToString() && gBlackHole3.IsUpdating == true)
 			{
 				gBlackHole3.IsUpdating = false;
-				lastBlackHoleTime = 0.5f;
+				blackHoleSoundCooldown = 0.5f;
 			}
 		}
 
@@ -1679,7 +1679,7 @@ namespace ClawMachine
         /// </summary>
         public void Dispose()
         {
-            // Stop(true) lets each loop finish its current pass instead of cutting off.
+            // Stop(true) cuts each loop off at once.
             siAmbient.Stop(true);
             siLoop1.Stop(true);
             siLoop2.Stop(true);
