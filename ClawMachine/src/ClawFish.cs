@@ -740,7 +740,6 @@ namespace ClawMachine
             fish06 = Content.Load<Model>("models\\fish\\tropicalfish06");
             fish07 = Content.Load<Model>("models\\fish\\tropicalfish07");
             fish08 = Content.Load<Model>("models\\fish\\tropicalfish08");
-            fish08 = Content.Load<Model>("models\\fish\\tropicalfish08");
             fish09 = Content.Load<Model>("models\\fish\\tropicalfish09");
             fish10 = Content.Load<Model>("models\\fish\\tropicalfish10");
             fish11 = Content.Load<Model>("models\\fish\\tropicalfish11");
@@ -1597,7 +1596,7 @@ namespace ClawMachine
                 timer -= dt;
                 //Used to seperator the timer to the actual countdown, though they are the same number,
                 //they are seperate in order to separate the timer into two seperate functions.
-                iTimer = (int)Math.Round((double)timer);
+                iTimer = (int)Math.Round(timer);
                 //End of time.
 
                 if (iTimer == 5 && lastITimer != 5)

@@ -250,15 +250,15 @@ namespace ClawMachine
             siAmbient = sAmbient.CreateInstance();
             siAmbient.IsLooped = true;
             siAmbient.Volume = 0.5f;
-            sLoop1 = content.Load<SoundEffect>("sounds\\loop1"); ;
+            sLoop1 = content.Load<SoundEffect>("sounds\\loop1");
             siLoop1 = sLoop1.CreateInstance();
             siLoop1.IsLooped = true;
             siLoop1.Volume = 0.5f;
-            sLoop2 = content.Load<SoundEffect>("sounds\\loop2"); ;
+            sLoop2 = content.Load<SoundEffect>("sounds\\loop2");
             siLoop2 = sLoop2.CreateInstance();
             siLoop2.IsLooped = true;
             siLoop2.Volume = 0.65f;
-            sLoop3 = content.Load<SoundEffect>("sounds\\space_loop6"); ;
+            sLoop3 = content.Load<SoundEffect>("sounds\\space_loop6");
             siLoop3 = sLoop3.CreateInstance();
             siLoop3.IsLooped = true;
             siLoop3.Volume = 0.5f;
@@ -318,7 +318,7 @@ namespace ClawMachine
             //Basic line drawer for rope
             lRope = new Line(Color.Black, Color.Black, Game1.ConstraintDrawer); //Show rope for debugging
 
-            //Create the base entity [1]
+            //Create the base entity
             ResetClaw();
 
             //Container
@@ -982,7 +982,7 @@ namespace ClawMachine
                 timer -= dt;
                 // timerStart is 15.4 so the display rounds to 15 straight away. iTimer reaches 0
                 // once timer drops below 0.5, using Math.Round's default midpoint-to-even rule.
-                iTimer = (int)Math.Round((double)timer);
+                iTimer = (int)Math.Round(timer);
 
                 // Each cue fires once, on the frame iTimer first takes that value, because
                 // lastITimer is compared against it.
@@ -1518,7 +1518,7 @@ namespace ClawMachine
                     e.DirectionalLight0.Direction = new Vector3(0, -0.7f, -1);
                     e.DirectionalLight0.DiffuseColor = new Vector3(0.9f, 0.9f, 0.9f);
                     e.DirectionalLight1.Enabled = true;
-                    e.DirectionalLight1.Direction = new Vector3(0, -1f, 0); ;
+                    e.DirectionalLight1.Direction = new Vector3(0, -1f, 0);
                     e.DirectionalLight1.DiffuseColor = new Vector3(0.2f, 0.2f, 0.2f);
                 }
                     

@@ -1071,7 +1071,7 @@ namespace ClawMachine
 			}
 
             // Modify Claw X/Z Position
-            vTargetPos = Vector3.Clamp(vTargetPos += new Vector3(mx * dt, 0f, mz * dt) * clawMoveSpeed, vBaseMinPos, vBaseMaxPos);
+            vTargetPos = Vector3.Clamp(vTargetPos + new Vector3(mx * dt, 0f, mz * dt) * clawMoveSpeed, vBaseMinPos, vBaseMaxPos);
             mBase.Settings.Servo.Goal = vTargetPos;            
 
             // Claw Line Rendering
