@@ -82,20 +82,15 @@ namespace ClawMachine
                     GraphicsDevice.BlendState = BlendState.AlphaBlend;
                     GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
-                    // This repeats the outer null check. The branch is only entered when claw1 is
-                    // non-null.
-                    if (claw1 != null)
-                    {
-                        claw1.Draw(graphics.GraphicsDevice, spriteBatch, camera.ViewMatrix, camera.ProjectionMatrix);
-                    }
+                    claw1.Draw(graphics.GraphicsDevice, spriteBatch, camera.ViewMatrix, camera.ProjectionMatrix);
 
                     // The line effect is given the current camera each frame. World stays
                     // identity, so line vertices are treated as world-space positions.
-                    LineDrawer.LightingEnabled = false;
-                    LineDrawer.VertexColorEnabled = true;
-                    LineDrawer.World = Matrix.Identity;
-                    LineDrawer.View = camera.ViewMatrix;
-                    LineDrawer.Projection = camera.ProjectionMatrix;
+                    lineEffect.LightingEnabled = false;
+                    lineEffect.VertexColorEnabled = true;
+                    lineEffect.World = Matrix.Identity;
+                    lineEffect.View = camera.ViewMatrix;
+                    lineEffect.Projection = camera.ProjectionMatrix;
 
                     ConstraintDrawer.Draw(camera.ViewMatrix, camera.ProjectionMatrix);
 
@@ -114,16 +109,13 @@ namespace ClawMachine
                     GraphicsDevice.BlendState = BlendState.AlphaBlend;
                     GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
-                    if (claw2 != null)
-                    {
-                        claw2.Draw(graphics.GraphicsDevice, spriteBatch, camera.ViewMatrix, camera.ProjectionMatrix);
-                    }
+                    claw2.Draw(graphics.GraphicsDevice, spriteBatch, camera.ViewMatrix, camera.ProjectionMatrix);
 
-                    LineDrawer.LightingEnabled = false;
-                    LineDrawer.VertexColorEnabled = true;
-                    LineDrawer.World = Matrix.Identity;
-                    LineDrawer.View = camera.ViewMatrix;
-                    LineDrawer.Projection = camera.ProjectionMatrix;
+                    lineEffect.LightingEnabled = false;
+                    lineEffect.VertexColorEnabled = true;
+                    lineEffect.World = Matrix.Identity;
+                    lineEffect.View = camera.ViewMatrix;
+                    lineEffect.Projection = camera.ProjectionMatrix;
 
                     ConstraintDrawer.Draw(camera.ViewMatrix, camera.ProjectionMatrix);
 
@@ -146,16 +138,13 @@ namespace ClawMachine
                     GraphicsDevice.BlendState = BlendState.AlphaBlend;
                     GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
-                    if (claw3 != null)
-                    {
-                        claw3.Draw(graphics.GraphicsDevice, spriteBatch, camera.ViewMatrix, camera.ProjectionMatrix);
-                    }
+                    claw3.Draw(graphics.GraphicsDevice, spriteBatch, camera.ViewMatrix, camera.ProjectionMatrix);
 
-                    LineDrawer.LightingEnabled = false;
-                    LineDrawer.VertexColorEnabled = true;
-                    LineDrawer.World = Matrix.Identity;
-                    LineDrawer.View = camera.ViewMatrix;
-                    LineDrawer.Projection = camera.ProjectionMatrix;
+                    lineEffect.LightingEnabled = false;
+                    lineEffect.VertexColorEnabled = true;
+                    lineEffect.World = Matrix.Identity;
+                    lineEffect.View = camera.ViewMatrix;
+                    lineEffect.Projection = camera.ProjectionMatrix;
 
                     ConstraintDrawer.Draw(camera.ViewMatrix, camera.ProjectionMatrix);
 

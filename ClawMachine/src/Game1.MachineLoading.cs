@@ -247,12 +247,6 @@ namespace ClawMachine
                 texNoCredits = Content.Load<Texture2D>("textures\\menu\\space\\ran_out");
                 texPlayAgain = Content.Load<Texture2D>("textures\\menu\\space\\play_again");
                 texMainMenu = Content.Load<Texture2D>("textures\\menu\\space\\main_menu");
-                texCongrats = Content.Load<Texture2D>("textures\\menu\\space\\congrats");
-                texCleaned = Content.Load<Texture2D>("textures\\menu\\space\\cleaned");
-                texGameOver = Content.Load<Texture2D>("textures\\menu\\space\\game_over");
-                texNoCredits = Content.Load<Texture2D>("textures\\menu\\space\\ran_out");
-                texPlayAgain = Content.Load<Texture2D>("textures\\menu\\space\\play_again");
-                texMainMenu = Content.Load<Texture2D>("textures\\menu\\space\\main_menu");
                 texControls = Content.Load<Texture2D>("textures\\menu\\space\\controls");
                 texController = Content.Load<Texture2D>("textures\\menu\\space\\controller");
                 texBack = Content.Load<Texture2D>("textures\\menu\\space\\back");

@@ -66,27 +66,27 @@ namespace ClawMachine
                 if (isPlayingMachine)
                 {
                     // dont allow pausing the game if machine has been won or lost
-                    bool allowShowMenu = false;
-                    // allowShowMenu is true when the current machine is won or lost, and then the
+                    bool isGameOver = false;
+                    // isGameOver is true when the current machine is won or lost, and then the
                     // pause menu is not opened. After a game ends, A/B and Enter/Escape drive the
                     // post-game choices instead.
                     if (currentMachine == 1)
                     {
                         if (claw1.gameWon || claw1.gameLost)
-                            allowShowMenu = true;
+                            isGameOver = true;
                     }
                     else if (currentMachine == 2)
                     {
                         if (claw2.gameWon || claw2.gameLost)
-                            allowShowMenu = true;
+                            isGameOver = true;
                     }
                     else if (currentMachine == 3)
                     {
                         if (claw3.gameWon || claw3.gameLost)
-                            allowShowMenu = true;
+                            isGameOver = true;
                     }
 
-                    if (!isShowingPauseMenu && allowShowMenu == false)
+                    if (!isShowingPauseMenu && isGameOver == false)
                     {
                         // show pause menu
                         pauseMenuSelection = 0;
@@ -360,17 +360,17 @@ namespace ClawMachine
                 }
 
                 // move between machines (attract mode)
-                mf += elapsedTime;
+                attractTimer += elapsedTime;
 
                 // In attract mode the title background moves to the next machine every 8 seconds,
                 // cycling 1, 2, 3, 1, with a fade each time.
-                if (mf > 8.0f)
+                if (attractTimer > 8.0f)
                 {
                     fadeColor = 1.0f;
                     fadeDir = -1;
                     isFading = true;
 
-                    mf = 0.0f;
+                    attractTimer = 0.0f;
                     currentMachine++;
 
                     if (currentMachine > 3)

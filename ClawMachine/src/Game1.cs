@@ -74,7 +74,7 @@ namespace ClawMachine
 
         // Drawables 2D
         public static LineDrawer ConstraintDrawer;
-        public static BasicEffect LineDrawer;
+        public static BasicEffect lineEffect;
         public static SpriteFont fQuartz16;
         public static SpriteFont fQuartz32;
         public static SpriteFont fQuartz64;
@@ -292,10 +292,10 @@ namespace ClawMachine
 
         // Animate materialness
         private int bp;
-        private float mf;
+        private float attractTimer;
         private int mfDir = 1;
 
-        # endregion
+        #endregion
         // Constructor
         public Game1()
         {
@@ -487,7 +487,7 @@ namespace ClawMachine
             sMenuLoop = Content.Load<Song>("sounds\\loop3");
 
             // Init line drawings
-            LineDrawer = new BasicEffect(GraphicsDevice);
+            lineEffect = new BasicEffect(GraphicsDevice);
 
             // Init 3D graphics
             space.ForceUpdater.Gravity = Vector3.Down * 29.8f;
@@ -502,7 +502,7 @@ namespace ClawMachine
             // 45 degree field of view; the aspect ratio comes from the viewport, 1280 / 720 ≈
             // 1.78. The near plane at 0.1 and far plane at 10000 cover both close claw parts and
             // distant scenery.
-            projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(45), (float)graphics.GraphicsDevice.Viewport.Width / (float)graphics.GraphicsDevice.Viewport.Height, 0.1f, 10000f);
+            projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(45), (float)graphics.GraphicsDevice.Viewport.Width / graphics.GraphicsDevice.Viewport.Height, 0.1f, 10000f);
             camera = new Camera(camPos, 500, pitch, yaw, projection);
             // Input states are still default here because none have been polled yet. The call only
             // sets up the camera's initial matrices before anything draws with it.
