@@ -132,13 +132,13 @@ namespace ClawMachine
             for (int i = 0; i < items.Count; i++)
             {
                 Item p = items[i];
-                float age = p.Age / duration;
+                float lifeFraction = p.Age / duration;
                 // Sizes are in clip-space units: a particle spans size / (2 * distance) of the view height.
-                float half = MathHelper.Lerp(p.StartSize, p.EndSize, age) * 0.5f / projection.M22;
+                float half = MathHelper.Lerp(p.StartSize, p.EndSize, lifeFraction) * 0.5f / projection.M22;
                 float rotation = p.RotateSpeed * p.Age;
                 Vector3 right = (camera.Right * (float)Math.Cos(rotation) + camera.Up * (float)Math.Sin(rotation)) * half;
                 Vector3 up = (camera.Up * (float)Math.Cos(rotation) - camera.Right * (float)Math.Sin(rotation)) * half;
-                Color color = p.Color * (1 - age);
+                Color color = p.Color * (1 - lifeFraction);
                 vertices[i * 4] = new VertexPositionColorTexture(p.Position - right + up, color, new Vector2(0, 0));
                 vertices[i * 4 + 1] = new VertexPositionColorTexture(p.Position + right + up, color, new Vector2(1, 0));
                 vertices[i * 4 + 2] = new VertexPositionColorTexture(p.Position + right - up, color, new Vector2(1, 1));

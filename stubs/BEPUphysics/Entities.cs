@@ -10,7 +10,7 @@ using BEPUphysics.PositionUpdating;
 using BEPUphysics.Settings;
 using JBoundingBox = Jitter2.LinearMath.JBoundingBox;
 using JMatrix = Jitter2.LinearMath.JMatrix;
-using JShape = Jitter2.Collision.Shapes.RigidBodyShape;
+using JRigidBodyShape = Jitter2.Collision.Shapes.RigidBodyShape;
 using JVector = Jitter2.LinearMath.JVector;
 using MotionType = Jitter2.Dynamics.MotionType;
 using RigidBody = Jitter2.Dynamics.RigidBody;
@@ -107,12 +107,12 @@ namespace BEPUphysics.Entities
         /// <summary>
         /// Creates the Jitter2 shapes of this entity, placed around its centre of mass.
         /// </summary>
-        internal abstract IEnumerable<JShape> CreateShapes();
+        internal abstract IEnumerable<JRigidBodyShape> CreateShapes();
 
         internal BoundingBox CalculateBoundingBox()
         {
             BoundingBox box = new BoundingBox(new Vector3(float.MaxValue), new Vector3(float.MinValue));
-            foreach (JShape shape in body == null ? CreateShapes() : body.Shapes)
+            foreach (JRigidBodyShape shape in body == null ? CreateShapes() : body.Shapes)
             {
                 shape.CalculateBoundingBox(MathConverter.Convert(Orientation), MathConverter.Convert(Position), out JBoundingBox b);
                 box = BoundingBox.CreateMerged(box, new BoundingBox(MathConverter.Convert(b.Min), MathConverter.Convert(b.Max)));
@@ -225,7 +225,7 @@ namespace BEPUphysics.Entities.Prefabs
         public float HalfWidth { get { return Width / 2; } }
         public float HalfLength { get { return Length / 2; } }
 
-        internal override IEnumerable<JShape> CreateShapes()
+        internal override IEnumerable<JRigidBodyShape> CreateShapes()
         {
             yield return new Jitter2.Collision.Shapes.BoxShape(Width, Height, Length);
         }
@@ -245,7 +245,7 @@ namespace BEPUphysics.Entities.Prefabs
             this.radius = radius;
         }
 
-        internal override IEnumerable<JShape> CreateShapes()
+        internal override IEnumerable<JRigidBodyShape> CreateShapes()
         {
             yield return new Jitter2.Collision.Shapes.CylinderShape(height, radius);
         }
@@ -264,7 +264,7 @@ namespace BEPUphysics.Entities.Prefabs
             this.radius = radius;
         }
 
-        internal override IEnumerable<JShape> CreateShapes()
+        internal override IEnumerable<JRigidBodyShape> CreateShapes()
         {
             yield return new Jitter2.Collision.Shapes.SphereShape(radius);
         }
@@ -290,7 +290,7 @@ namespace BEPUphysics.Entities.Prefabs
         {
             JVector sum = JVector.Zero;
             float total = 0;
-            foreach (JShape shape in Place(shapes, Vector3.Zero))
+            foreach (JRigidBodyShape shape in Place(shapes, Vector3.Zero))
             {
                 shape.CalculateMassInertia(out _, out JVector com, out float volume);
                 sum += com * volume;
@@ -299,13 +299,13 @@ namespace BEPUphysics.Entities.Prefabs
             return MathConverter.Convert(sum * (1 / total));
         }
 
-        static IEnumerable<JShape> Place(IEnumerable<CompoundShapeEntry> shapes, Vector3 origin)
+        static IEnumerable<JRigidBodyShape> Place(IEnumerable<CompoundShapeEntry> shapes, Vector3 origin)
         {
-            return shapes.Select(e => (JShape)new Jitter2.Collision.Shapes.TransformedShape(e.Shape.Create(),
+            return shapes.Select(e => new Jitter2.Collision.Shapes.TransformedShape(e.Shape.Create(),
                 MathConverter.Convert(e.Transform.Position - origin), JMatrix.CreateFromQuaternion(MathConverter.Convert(e.Transform.Orientation))));
         }
 
-        internal override IEnumerable<JShape> CreateShapes()
+        internal override IEnumerable<JRigidBodyShape> CreateShapes()
         {
             return Place(entries, center);
         }

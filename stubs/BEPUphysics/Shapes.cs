@@ -2,7 +2,7 @@
 using Microsoft.Xna.Framework;
 using BEPUphysics.MathExtensions;
 using JQuaternion = Jitter2.LinearMath.JQuaternion;
-using JShape = Jitter2.Collision.Shapes.RigidBodyShape;
+using JRigidBodyShape = Jitter2.Collision.Shapes.RigidBodyShape;
 using JVector = Jitter2.LinearMath.JVector;
 
 namespace BEPUphysics.CollisionShapes
@@ -15,30 +15,25 @@ namespace BEPUphysics.CollisionShapes
         /// <summary>
         /// Creates the matching Jitter2 shape, centred on its origin.
         /// </summary>
-        internal virtual JShape Create()
+        internal virtual JRigidBodyShape Create()
         {
             return null;
         }
     }
 
     /// <summary>
-    /// One shape of a compound body, with its world transform and weight.
+    /// One shape of a compound body, with its world transform. The weight is not kept: the
+    /// shapes share the mass by volume.
     /// </summary>
     public struct CompoundShapeEntry
     {
         public CollisionShape Shape;
         public RigidTransform Transform;
 
-        /// <summary>
-        /// Kept for callers; the shapes share the mass by volume.
-        /// </summary>
-        public float Weight;
-
         public CompoundShapeEntry(CollisionShape shape, RigidTransform transform, float weight)
         {
             Shape = shape;
             Transform = transform;
-            Weight = weight;
         }
     }
 }
@@ -59,7 +54,7 @@ namespace BEPUphysics.CollisionShapes.ConvexShapes
             this.length = length;
         }
 
-        internal override JShape Create()
+        internal override JRigidBodyShape Create()
         {
             return new Jitter2.Collision.Shapes.BoxShape(width, height, length);
         }
@@ -77,7 +72,7 @@ namespace BEPUphysics.CollisionShapes.ConvexShapes
             this.radius = radius;
         }
 
-        internal override JShape Create()
+        internal override JRigidBodyShape Create()
         {
             return new Jitter2.Collision.Shapes.SphereShape(radius);
         }
@@ -96,7 +91,7 @@ namespace BEPUphysics.CollisionShapes.ConvexShapes
             this.radius = radius;
         }
 
-        internal override JShape Create()
+        internal override JRigidBodyShape Create()
         {
             return new Jitter2.Collision.Shapes.CylinderShape(height, radius);
         }

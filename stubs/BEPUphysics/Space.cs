@@ -10,7 +10,7 @@ using BEPUphysics.MathExtensions;
 using BEPUphysics.NarrowPhaseSystems.Pairs;
 using BEPUphysics.SolverSystems;
 using BEPUphysics.UpdateableSystems;
-using JShape = Jitter2.Collision.Shapes.RigidBodyShape;
+using JRigidBodyShape = Jitter2.Collision.Shapes.RigidBodyShape;
 using JVector = Jitter2.LinearMath.JVector;
 
 namespace BEPUphysics
@@ -144,14 +144,14 @@ namespace BEPUphysics
 
             public bool Filter(Jitter2.Collision.IDynamicTreeProxy proxyA, Jitter2.Collision.IDynamicTreeProxy proxyB)
             {
-                Entity a = (Entity)((JShape)proxyA).RigidBody.Tag, b = (Entity)((JShape)proxyB).RigidBody.Tag;
+                Entity a = (Entity)((JRigidBodyShape)proxyA).RigidBody.Tag, b = (Entity)((JRigidBodyShape)proxyB).RigidBody.Tag;
                 return (a.IsDynamic || b.IsDynamic) && Rule(a, b) < CollisionRule.NoNarrowPhaseUpdate;
             }
 
             /// <summary>
             /// NoSolver pairs are recorded as touching but their contacts are discarded.
             /// </summary>
-            public bool Filter(JShape shapeA, JShape shapeB, ref JVector pointA, ref JVector pointB, ref JVector normal, ref float penetration)
+            public bool Filter(JRigidBodyShape shapeA, JRigidBodyShape shapeB, ref JVector pointA, ref JVector pointB, ref JVector normal, ref float penetration)
             {
                 Entity a = (Entity)shapeA.RigidBody.Tag, b = (Entity)shapeB.RigidBody.Tag;
                 space.touched.Add(a.id < b.id ? (a, b) : (b, a));
