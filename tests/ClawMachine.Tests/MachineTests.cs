@@ -20,7 +20,7 @@ namespace ClawMachine.Tests
             f = fixture;
         }
 
-        static bool B(object claw, string name)
+        static bool Flag(object claw, string name)
         {
             return (bool)GameFixture.Get(claw, name);
         }
@@ -39,7 +39,7 @@ namespace ClawMachine.Tests
         /// <summary>Moves the claw off its start until a credit is taken and the timer runs.</summary>
         void Move(object claw)
         {
-            Assert.True(f.Until(() => B(claw, "hasMoved"), 120, Keys.Right, Keys.Up));
+            Assert.True(f.Until(() => Flag(claw, "hasMoved"), 120, Keys.Right, Keys.Up));
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace ClawMachine.Tests
             dynamic c = Start(m);
             int credits = c.credits;
             Vector3 p0 = c.eBase.Position;
-            Assert.False(B(c, "timerRunning"));
+            Assert.False(Flag(c, "timerRunning"));
 
             Move(c);
             for (int i = 0; i < 20; i++)
@@ -65,23 +65,23 @@ namespace ClawMachine.Tests
             Assert.True(p1.X > p0.X + 1, $"base X {p0.X} -> {p1.X}");
             Assert.True(p1.Z < p0.Z - 1, $"base Z {p0.Z} -> {p1.Z}");
             Assert.Equal(credits - 1, (int)c.credits);
-            Assert.True(B(c, "timerRunning"));
+            Assert.True(Flag(c, "timerRunning"));
             Assert.True((float)GameFixture.Get(c, "timer") < 15.4f);
 
             DistanceLimit rope = (DistanceLimit)GameFixture.Get(c, "dRope");
             float length = rope.MaximumLength;
             f.Press(Keys.Enter);
-            Assert.True(B(c, "isDropping"));
-            Assert.False(B(c, "canControl"));
-            Assert.True(f.Until(() => B(c, "isLifting"), 600));
+            Assert.True(Flag(c, "isDropping"));
+            Assert.False(Flag(c, "canControl"));
+            Assert.True(f.Until(() => Flag(c, "isLifting"), 600));
             Assert.True(rope.MaximumLength > length + 1, $"rope {length} -> {rope.MaximumLength}");
             dynamic arm = ((dynamic)GameFixture.Get(c, "jClaws"))[0];
             Assert.Equal((float)GameFixture.Get(c, "clawCloseAngle"), (float)arm.Motor.Settings.Servo.Goal);
 
-            Assert.True(f.Until(() => B(c, "canControl"), 2000));
+            Assert.True(f.Until(() => Flag(c, "canControl"), 2000));
             Vector3 home = c.eBase.Position, start = (Vector3)GameFixture.Get(c, "vStartPos");
             Assert.True(Math.Abs(home.X - start.X) < 1.5f && Math.Abs(home.Z - start.Z) < 1.5f, $"base {home}, start {start}");
-            Assert.False(B(c, "hasMoved"));
+            Assert.False(Flag(c, "hasMoved"));
             Assert.Equal((float)GameFixture.Get(c, "clawOpenAngle"), (float)arm.Motor.Settings.Servo.Goal);
         }
 
@@ -105,11 +105,11 @@ namespace ClawMachine.Tests
             dynamic c = Start(m);
             Move(c);
             f.Press(Keys.Enter);
-            Assert.True(B(c, "isDropping"));
+            Assert.True(Flag(c, "isDropping"));
             object dropping = c.eBase;
             c.Update(1 / 60f, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, close), new GamePadState());
             Assert.Same(dropping, (object)c.eBase);
-            Assert.False(B(c, "isDropping"));
+            Assert.False(Flag(c, "isDropping"));
             dynamic arm = ((dynamic)GameFixture.Get(c, "jClaws"))[0];
             Assert.Equal((float)GameFixture.Get(c, "clawCloseAngle"), (float)arm.Motor.Settings.Servo.Goal);
         }
@@ -124,10 +124,10 @@ namespace ClawMachine.Tests
             dynamic c = Start(m);
             Move(c);
             GameFixture.Set(c, "timer", 1.2f);
-            Assert.True(f.Until(() => B(c, "isDropping"), 200));
+            Assert.True(f.Until(() => Flag(c, "isDropping"), 200));
             Assert.True((float)GameFixture.Get(c, "timer") < 0.5f);
-            Assert.False(B(c, "timerRunning"));
-            Assert.False(B(c, "canControl"));
+            Assert.False(Flag(c, "timerRunning"));
+            Assert.False(Flag(c, "canControl"));
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace ClawMachine.Tests
             Move(c);
             Assert.Equal(0, (int)c.credits);
             f.Press(Keys.Enter);
-            Assert.True(f.Until(() => B(c, "canControl"), 2000));
+            Assert.True(f.Until(() => Flag(c, "canControl"), 2000));
             Assert.False((bool)c.gameLost);
             Assert.True(f.Until(() => (bool)c.gameLost, 300));
 
