@@ -343,7 +343,7 @@ namespace ClawMachine
             this.useTimer = UseTimer;
             this.useCredits = UseCredits;
             this.fishActivity = FishActivity;
-            // The clawType argument is never read; the claw setup instead comes from
+            // The ClawType argument is never read; the claw setup instead comes from
             // Game1.machine2ClawType in ResetClaw.
             Game1.bloom.Settings = BloomSettings.PresetSettings[1];
 
